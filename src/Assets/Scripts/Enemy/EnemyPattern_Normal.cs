@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class EnemyPattern_Normal : EL_FSMState2<EnemyPattern, EnemyAI>
+{
+	public override void Enter( EL_FSM2<EnemyPattern, EnemyAI> iFSM )
+	{
+	}
+
+	public override void Execute( EL_FSM2<EnemyPattern, EnemyAI> iFSM )
+	{
+		EnemyController aController = iFSM.GetTarget().GetController();
+
+		if ( aController.IsAttackRange() )
+		{
+			if ( aController.IsAttackable() )
+			{
+				aController.ChangeAction( EnemyAction.ATTACK );
+			}
+			else
+			{
+				aController.ChangeAction( EnemyAction.IDLE );
+			}
+		}
+		else
+		{
+			aController.ChangeAction( EnemyAction.INVATION );
+		}
+	}
+
+	public override void Exit( EL_FSM2<EnemyPattern, EnemyAI> iFSM )
+	{
+	}
+
+}
