@@ -113,9 +113,9 @@ public class Menu_SelectSubWeapon : Menu {
 			bool isTouchEnded = false;  // 터치가 끝나서 슬롯 교체할지 플랙그
 			int  changedSlotID = -1; // 변경된 슬롯 저장
 
-			EL_InputManager.Touch touch;
+			EL_InputManager.Touch touch = default(EL_InputManager.Touch);
 
-			if (EL_InputManager.GetTouch(out touch)) {
+			if (EL_InputManager.GetTouch(ref touch)) {
 				isDrag = true;
 				if (touch.phase == TouchPhase.Ended) {
 					isTouchEnded = true;

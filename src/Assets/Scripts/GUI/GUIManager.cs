@@ -77,7 +77,7 @@ public class GUIManager : EL_Singleton<GUIManager>
 	}
 
 	//	メニューあける
-	public static bool OpenMenu( string iMenuName, GameObject iResumeObject, bool iIsAnimation, bool iIsReverse )
+	public static bool OpenMenu( string iMenuName, GameObject iResumeObject, bool iIsAnimation = true, bool iIsReverse = false )
 	{
 		if ( !sMenuMap.ContainsKey(iMenuName) ) return false;
 		
@@ -108,7 +108,7 @@ public class GUIManager : EL_Singleton<GUIManager>
 	}
 	
 	//	メニュー閉じる
-	public static bool CloseMenu( string iMenuName, GameObject iResumeObject, bool iIsAnimation, bool iIsReverse )
+	public static bool CloseMenu( string iMenuName, GameObject iResumeObject, bool iIsAnimation = true, bool iIsReverse = false )
 	{
 		if ( !sMenuMap.ContainsKey(iMenuName) ) return false;
 		

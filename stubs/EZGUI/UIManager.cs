@@ -1,0 +1,79 @@
+// Stand-in for the EZ GUI asset: only what the game's scripts and the start call.
+using EZGUI_Priority;
+using UnityEngine;
+
+/// <summary>Hands the pointer (mouse button 0) to the controls, once per frame before Update.</summary>
+public class UIManager : MonoBehaviour
+{
+	public static UIManager instance;
+
+	public Camera rayCamera;
+	public int rayMask = -1;
+
+	static UIButton sForcedTarget;
+
+	UIButton mPressed;	// control pressed at the start of the current gesture
+
+	/// <summary>Host only (not EZ GUI): the next press goes to this control wherever the pointer is.</summary>
+	public static void ForcePressTarget(UIButton button)
+	{
+		sForcedTarget = button;
+	}
+
+	void Awake()
+	{
+		instance = this;
+		PlayerLoop.BeforeUpdate += DispatchPointer;
+	}
+
+	void OnDestroy()
+	{
+		PlayerLoop.BeforeUpdate -= DispatchPointer;
+	}
+
+	void DispatchPointer()
+	{
+		if (Input.GetMouseButtonDown(0))
+		{
+			UIButton target;
+			if (!ReferenceEquals(sForcedTarget, null))
+			{
+				target = sForcedTarget;
+				sForcedTarget = null;
+			}
+			else
+			{
+				target = RaycastControl();
+			}
+
+			mPressed = IsPressable(target) ? target : null;
+			if (mPressed != null) mPressed.OnInput(POINTER_INFO.INPUT_EVENT.PRESS);
+		}
+
+		if (Input.GetMouseButtonUp(0))
+		{
+			// The gesture ends on the control it started on, wherever the pointer is now.
+			UIButton pressed = mPressed;
+			mPressed = null;
+			if (pressed != null) pressed.OnInput(POINTER_INFO.INPUT_EVENT.TAP);
+			if (pressed != null) pressed.OnInput(POINTER_INFO.INPUT_EVENT.RELEASE);
+		}
+	}
+
+	UIButton RaycastControl()
+	{
+		if (rayCamera == null) return null;
+		Ray ray = rayCamera.ScreenPointToRay(Input.mousePosition);
+		RaycastHit hit;
+		if (!Physics.Raycast(ray, out hit, Mathf.Infinity, rayMask)) return null;
+		return hit.collider.GetComponent<UIButton>();
+	}
+
+	static bool IsPressable(UIButton button)
+	{
+		if (button == null) return false;
+		if (!button.gameObject.active || !button.controlIsEnabled || button.IsHidden()) return false;
+		Collider buttonCollider = button.collider;
+		return buttonCollider == null || buttonCollider.enabled;
+	}
+}
