@@ -67,7 +67,7 @@ public static class Host
 	public static List<UIButton> Buttons()
 	{
 		return PlayerLoop.SceneObjects.Select(o => o.GetComponent<UIButton>())
-			.Where(b => b != null && IsOnScreen(b.gameObject) && b.controlIsEnabled && !b.IsHidden() && IsInPlay(b.transform)
+			.Where(b => b != null && b.scriptWithMethodToInvoke != null && IsOnScreen(b.gameObject) && b.controlIsEnabled && !b.IsHidden() && IsInPlay(b.transform)
 				&& (b.collider == null || b.collider.enabled))
 			.ToList();
 	}
@@ -163,11 +163,18 @@ public static class Host
 	/// <summary>The shown texts, by window ("" outside the windows).</summary>
 	public static List<(string window, string name, string text)> Texts()
 	{
-		return PlayerLoop.SceneObjects.Select(o => o.GetComponent<SpriteText>())
-			.Where(t => t != null && IsOnScreen(t.gameObject) && !t.IsHidden() && !string.IsNullOrEmpty(t.Text))
-			.Where(t => IsInPlay(t.transform))
-			.Select(t => (WindowOf(t.gameObject)?.name ?? "", t.name, t.Text))
+		List<SpriteText> aTexts = PlayerLoop.SceneObjects.Select(o => o.GetComponent<SpriteText>())
+			.Where(t => t != null && IsOnScreen(t.gameObject) && !t.IsHidden() && !string.IsNullOrEmpty(t.Text) && IsInPlay(t.transform))
 			.ToList();
+		return aTexts.Select(t => (WindowOf(t.gameObject)?.name ?? "", Unique(t.transform, aTexts.Select(o => o.transform)), t.Text)).ToList();
+	}
+
+	/// <summary>The shortest end of the path that no other of the objects shares.</summary>
+	static string Unique(Transform iTransform, IEnumerable<Transform> iAll)
+	{
+		string aLabel = iTransform.name;
+		for (Transform t = iTransform.parent; t != null && iAll.Count(o => ("/" + Path(o)).EndsWith("/" + aLabel)) > 1; t = t.parent) aLabel = t.name + "/" + aLabel;
+		return aLabel;
 	}
 
 	/// <summary>The battle HUD is covered by the menus outside a stage.</summary>
@@ -182,6 +189,13 @@ public static class Host
 		return false;
 	}
 
+	/// <summary>The shortest end of the button's path that no other button shares, and its state when not the normal one.</summary>
+	static string Label(UIButton iButton, List<UIButton> iAll)
+	{
+		string aLabel = Unique(iButton.transform, iAll.Select(b => b.transform));
+		return iButton.GetState() == 0 ? aLabel : aLabel + "(state " + iButton.GetState() + ")";
+	}
+
 	/// <summary>What the screen shows, as text.</summary>
 	public static string Screen()
 	{
@@ -193,7 +207,7 @@ public static class Host
 		{
 			aOut.AppendFormat("[{0}]\n", aWindow == "" ? "screen" : aWindow);
 			foreach (var aText in aTexts.Where(t => t.window == aWindow)) aOut.AppendFormat("  {0}: {1}\n", aText.name, aText.text.Replace("\n", " / "));
-			var aNames = aButtons.Where(b => (WindowOf(b.gameObject)?.name ?? "") == aWindow).Select(b => b.name).ToList();
+			var aNames = aButtons.Where(b => (WindowOf(b.gameObject)?.name ?? "") == aWindow).Select(b => Label(b, aButtons)).ToList();
 			if (aNames.Count > 0) aOut.AppendFormat("  buttons: {0}\n", string.Join(", ", aNames));
 		}
 		UIScrollList aHelp = PlayerLoop.SceneObjects.Select(o => o.GetComponent<UIScrollList>()).FirstOrDefault(l => l != null && IsOnScreen(l.gameObject));

@@ -38,9 +38,7 @@ namespace UnityEngine
 		public static Vector3 forward { get { return new Vector3(0.0f, 0.0f, 1.0f); } }
 		public static Vector3 back { get { return new Vector3(0.0f, 0.0f, -1.0f); } }
 		public static Vector3 up { get { return new Vector3(0.0f, 1.0f, 0.0f); } }
-		public static Vector3 down { get { return new Vector3(0.0f, -1.0f, 0.0f); } }
 		public static Vector3 right { get { return new Vector3(1.0f, 0.0f, 0.0f); } }
-		public static Vector3 left { get { return new Vector3(-1.0f, 0.0f, 0.0f); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
@@ -119,9 +117,7 @@ namespace UnityEngine
 
 		public static Vector3 operator +(Vector3 iA, Vector3 iB) { return new Vector3(iA.x + iB.x, iA.y + iB.y, iA.z + iB.z); }
 		public static Vector3 operator -(Vector3 iA, Vector3 iB) { return new Vector3(iA.x - iB.x, iA.y - iB.y, iA.z - iB.z); }
-		public static Vector3 operator -(Vector3 iA) { return new Vector3(-iA.x, -iA.y, -iA.z); }
 		public static Vector3 operator *(Vector3 iA, float iD) { return new Vector3(iA.x * iD, iA.y * iD, iA.z * iD); }
-		public static Vector3 operator *(float iD, Vector3 iA) { return new Vector3(iA.x * iD, iA.y * iD, iA.z * iD); }
 		public static Vector3 operator /(Vector3 iA, float iD) { return new Vector3(iA.x / iD, iA.y / iD, iA.z / iD); }
 
 		/// <summary>Approximate equality, as in Unity (difference shorter than 1e-5).</summary>
@@ -214,11 +210,6 @@ namespace UnityEngine
 		public static Quaternion Inverse(Quaternion iQ)
 		{
 			return new Quaternion(-iQ.x, -iQ.y, -iQ.z, iQ.w);
-		}
-
-		public static Quaternion LookRotation(Vector3 iForward)
-		{
-			return LookRotation(iForward, Vector3.up);
 		}
 
 		/// <summary>Rotation whose z axis looks along forward and whose y axis is as close to up as possible (identity for a zero forward).</summary>
@@ -318,7 +309,6 @@ namespace UnityEngine
 		}
 
 		public static Color white { get { return new Color(1.0f, 1.0f, 1.0f, 1.0f); } }
-		public static Color black { get { return new Color(0.0f, 0.0f, 0.0f, 1.0f); } }
 		public static Color red { get { return new Color(1.0f, 0.0f, 0.0f, 1.0f); } }
 		public static Color clear { get { return new Color(0.0f, 0.0f, 0.0f, 0.0f); } }
 	}
@@ -338,12 +328,6 @@ namespace UnityEngine
 			width = iWidth;
 			height = iHeight;
 		}
-
-		/// <summary>True when the point lies inside (minimum edges included, maximum edges excluded).</summary>
-		public bool Contains(Vector2 iPoint)
-		{
-			return iPoint.x >= x && iPoint.x < x + width && iPoint.y >= y && iPoint.y < y + height;
-		}
 	}
 
 	/// <summary>Float maths helpers.</summary>
@@ -353,7 +337,6 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 
 		public static float Min(float iA, float iB) { return (iA < iB) ? iA : iB; }
-		public static int Min(int iA, int iB) { return (iA < iB) ? iA : iB; }
 		public static float Max(float iA, float iB) { return (iA > iB) ? iA : iB; }
 		public static int Max(int iA, int iB) { return (iA > iB) ? iA : iB; }
 
@@ -373,20 +356,9 @@ namespace UnityEngine
 
 		public static float Clamp01(float iValue) { return Clamp(iValue, 0.0f, 1.0f); }
 
-		/// <summary>Linear interpolation, t clamped to 0..1.</summary>
-		public static float Lerp(float iFrom, float iTo, float iT) { return iFrom + (iTo - iFrom) * Clamp01(iT); }
-
 		public static float Sin(float iRadians) { return (float)Math.Sin(iRadians); }
 		public static float Cos(float iRadians) { return (float)Math.Cos(iRadians); }
-		public static float Sqrt(float iValue) { return (float)Math.Sqrt(iValue); }
-		public static float Abs(float iValue) { return Math.Abs(iValue); }
 		public static int FloorToInt(float iValue) { return (int)Math.Floor(iValue); }
-
-		/// <summary>True when the two floats differ by less than a small relative tolerance.</summary>
-		public static bool Approximately(float iA, float iB)
-		{
-			return Math.Abs(iB - iA) < Math.Max(1e-6f * Math.Max(Math.Abs(iA), Math.Abs(iB)), float.Epsilon * 8.0f);
-		}
 	}
 
 	/// <summary>Random numbers (System.Random underneath; set seed for a repeatable run).</summary>
@@ -421,23 +393,6 @@ namespace UnityEngine
 		public static float value
 		{
 			get { return (float)(sRandom.Next(0, int.MaxValue) / (double)(int.MaxValue - 1)); }
-		}
-
-		/// <summary>Random point inside a sphere of radius 1.</summary>
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true) {
-					Vector3 p = new Vector3(
-						(float)(sRandom.NextDouble() * 2.0 - 1.0),
-						(float)(sRandom.NextDouble() * 2.0 - 1.0),
-						(float)(sRandom.NextDouble() * 2.0 - 1.0));
-					if (p.sqrMagnitude <= 1.0f) {
-						return p;
-					}
-				}
-			}
 		}
 	}
 
@@ -475,7 +430,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public float distance { get; set; }
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return (collider != null) ? collider.transform : null; } }
 	}
@@ -484,12 +438,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		private int mMask;
-
-		public int value
-		{
-			get { return mMask; }
-			set { mMask = value; }
-		}
 
 		public static implicit operator int(LayerMask iMask) { return iMask.mMask; }
 		public static implicit operator LayerMask(int iMask) { return new LayerMask { mMask = iMask }; }

@@ -101,7 +101,6 @@ namespace UnityEngine
 					nearest = distance;
 					isHit = true;
 					oHitInfo.point = iRay.GetPoint(distance);
-					oHitInfo.distance = distance;
 					oHitInfo.collider = shape.Collider;
 				}
 			}
