@@ -426,6 +426,11 @@ public class GameData : EL_Singleton<GameData>
 		// デイリープレゼント判定周り(起動時1回だけ)
 		LoadDailyPresentStatus();
 
+		// 全スロットで同一値を使用するもの.
+		sUseSE = PlayerPrefs.GetInt(SYSTEM_USE_SE, 1) == 1;
+		sUseBGM = PlayerPrefs.GetInt(SYSTEM_USE_BGM, 1) == 1;
+		sUseVIBE = PlayerPrefs.GetInt(SYSTEM_USE_VIBE, 0) == 1;
+
 		// エンディングチェック
 		sIsEndingAchieved = PlayerPrefs.GetInt(ENDING_ACHIEVED, 0) == 1;
 
