@@ -102,15 +102,15 @@ public static class Host
 		return null;
 	}
 
-	/// <summary>Presses on one named button, moves to another over a few frames and lets go there.</summary>
+	/// <summary>Presses on a named button, moves over a few frames to another shown object and lets go there.</summary>
 	public static string Drag(string iFrom, string iTo)
 	{
 		string aError;
 		UIButton aFrom = FindButton(iFrom, out aError);
 		if (aFrom == null) return aError;
-		UIButton aTo = FindButton(iTo, out aError);
-		if (aTo == null) return aError;
-		Vector3 aStart = ScreenPoint(aFrom.gameObject), aEnd = ScreenPoint(aTo.gameObject);
+		GameObject aTo = PlayerLoop.SceneObjects.FirstOrDefault(o => (o.name == iTo || Path(o.transform).EndsWith("/" + iTo)) && IsOnScreen(o));
+		if (aTo == null) return "nothing called " + iTo + " on the screen";
+		Vector3 aStart = ScreenPoint(aFrom.gameObject), aEnd = ScreenPoint(aTo);
 		UIManager.ForcePressTarget(aFrom);
 		Press(aStart.x, aStart.y);
 		for (int i = 1; i <= 10; i++)

@@ -14,6 +14,7 @@ static class Play
 	public static void Fresh()
 	{
 		File.Delete(sPrefs);
+		Random.seed = 1;
 		PlayerPrefs.FilePath = sPrefs;
 		Host.Boot();
 		Assert.Empty(PlayerLoop.Errors);
@@ -28,7 +29,7 @@ static class Play
 
 	public static string Text(string iName)
 	{
-		return Host.Texts().Where(t => t.name == iName || t.name.EndsWith("/" + iName)).Select(t => t.text).Single();
+		return Host.Texts().Where(t => ("/" + t.window + "/" + t.name).EndsWith("/" + iName)).Select(t => t.text).Single();
 	}
 
 	/// <summary>A used save slot 0 at that stage with those stones, loaded into the status screen.</summary>

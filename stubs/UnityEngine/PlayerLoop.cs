@@ -41,6 +41,7 @@ namespace UnityEngine
 			Errors.Clear();
 			sLoading = false;
 			Resources.Clear();
+			Physics.ResetLayerCollisions();
 			Time.Reset();
 			Input.Reset();
 		}
