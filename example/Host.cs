@@ -131,6 +131,18 @@ public static class Host
 		Wait(SETTLE_SECONDS);
 	}
 
+	/// <summary>Puts a finger down on a named button and keeps it there.</summary>
+	public static string Press(string iName)
+	{
+		string aError;
+		UIButton aButton = FindButton(iName, out aError);
+		if (aButton == null) return aError;
+		UIManager.ForcePressTarget(aButton);
+		Vector3 aPoint = ScreenPoint(aButton.gameObject);
+		Press(aPoint.x, aPoint.y);
+		return null;
+	}
+
 	public static void Press(float iX, float iY) { Input.SetMouse(new Vector3(iX, iY, 0.0f), true); PlayerLoop.Frame(); }
 	public static void Move(float iX, float iY) { Input.SetMouse(new Vector3(iX, iY, 0.0f), true); PlayerLoop.Frame(); }
 	public static void Release() { Input.SetMouse(Input.mousePosition, false); PlayerLoop.Frame(); }

@@ -37,7 +37,10 @@ public static class Program
 					string[] aNames = aArgument.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 					aError = aNames.Length == 2 ? Host.Drag(aNames[0], aNames[1]) : "drag FROM TO";
 					break;
-				case "press": Host.Press(aNumbers[0], aNumbers[1]); break;
+				case "press":
+					if (aNumbers.Length == 2 && !float.IsNaN(aNumbers[0])) Host.Press(aNumbers[0], aNumbers[1]);
+					else aError = Host.Press(aArgument);
+					break;
 				case "move": Host.Move(aNumbers[0], aNumbers[1]); break;
 				case "release": Host.Release(); break;
 				case "back": Host.Back(); break;
@@ -48,7 +51,7 @@ public static class Program
 				case "restart": Host.Restart(); break;
 				case "screen": break;
 				case "quit": PlayerPrefs.Save(); return 0;
-				default: aError = "commands: tap [NAME | X Y], drag FROM TO, press X Y, move X Y, release, back, suspend, resume, gui LABEL, wait SECONDS, restart, screen, quit"; break;
+				default: aError = "commands: tap [NAME | X Y], drag FROM TO, press [NAME | X Y], move X Y, release, back, suspend, resume, gui LABEL, wait SECONDS, restart, screen, quit"; break;
 			}
 			if (aError != null) Console.WriteLine("! " + aError);
 			for (int i = aErrors; i < PlayerLoop.Errors.Count; i++) Console.WriteLine("! script error: " + PlayerLoop.Errors[i].Message);

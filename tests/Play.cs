@@ -27,6 +27,12 @@ static class Play
 
 	public static bool IsOpen(string iMenu) { return GUIManager.GetMenu(iMenu).IsOpen(); }
 
+	/// <summary>Waits until the menu is open and done with its clip (a person taps what is there).</summary>
+	public static bool Opened(string iMenu, float iSeconds)
+	{
+		return Until(() => GUIManager.GetMenu(iMenu).IsControl(), iSeconds);
+	}
+
 	public static string Text(string iName)
 	{
 		return Host.Texts().Where(t => ("/" + t.window + "/" + t.name).EndsWith("/" + iName)).Select(t => t.text).Single();

@@ -43,7 +43,7 @@ public class EnemyAI : MonoBehaviour
 	
 	protected virtual void Execute()
 	{
-		if( mFSM.GetCurrentState() != EnemyPattern.NORMAL )
+		if( mFSM.GetCurrentState() != EnemyPattern.NONE )
 		{
 			if( mController.GetHP() == 0 )
 			{

@@ -1,0 +1,201 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Playing a stage: waves, enemies, shots, sub weapons, winning, losing and pausing.</summary>
+public class BattleTests
+{
+	static EnemyController[] Enemies() { return EL_Singleton<EnemyPool>.GetInstance().GetComponentsInChildren<EnemyController>(); }
+
+	static void StartStage(int iStage)
+	{
+		Play.Fresh();
+		Play.StatusScreen(iStage, 0);
+		Play.Tap("MainMenu/Start");
+		Assert.True(GameManager.IsStage());
+	}
+
+	[Fact]
+	public void ANewPlayerWinsStageOneStandingStillAndNextAddsTheBonuses()
+	{
+		StartStage(1);
+		Assert.True(Play.Opened("Win", 60.0f));
+		Assert.True(GameData.GetPoint() > 0);
+		int aStones = GameData.GetPoint();
+		int aLife = (int)(350 * ((float)Player.GetHP() / Player.GetMaxHP()));
+		Host.Wait(4.0f);
+		Assert.Equal((aStones + 350 + aLife).ToString(), Play.Text("TotalValue"));
+		Assert.Equal("350", Play.Text("StageBonusValue"));
+		Assert.Equal(aLife.ToString(), Play.Text("LifeBonusValue"));
+
+		Play.Tap("Next");
+		Assert.True(Play.IsOpen("MainMenu"));
+		Assert.False(GameManager.IsStage());
+		Assert.Equal(2, GameData.GetStage());
+		Assert.Equal(aStones + 350 + aLife, GameData.GetPoint());
+		Assert.Equal(2, GameData.GetStage(0));
+		Assert.Empty(PlayerLoop.Errors);
+	}
+
+	[Fact]
+	public void WavesComeAtTheirSecondsAndTheStageFinishesWhenAllHaveRun()
+	{
+		StartStage(1);
+		Stage aStage = EL_Singleton<GameManager>.GetInstance().GetComponentInChildren<Stage>();
+		Assert.Equal(0, aStage.GetWaveIndex());
+		Assert.True(Play.Until(() => aStage.GetWaveIndex() == 1, 5.0f));
+		Assert.True(Play.Until(() => EnemyPool.GetCount() > 0, 5.0f));
+		Assert.False(aStage.IsFinish());
+		Assert.Equal("1", Play.Text("WaveNumber"));
+		Assert.True(Play.Until(() => aStage.IsFinish(), 60.0f));
+		Assert.Equal(aStage.WavePoints.Length, aStage.GetWaveIndex());
+		Assert.Equal(aStage.GetTotalSeconds(), aStage.GetSeconds());
+	}
+
+	[Fact]
+	public void ShotsDamageKnockBackAndKillEnemiesForStonesAndCombo()
+	{
+		StartStage(1);
+		Assert.True(Play.Until(() => EnemyPool.GetCount() > 0, 10.0f));
+		Player.GetController().SetAttack(false);
+		Player.GetController().enabled = false;
+		Assert.True(Play.Until(() => Enemies().Any(e => e.transform.position.z < 10.0f), 10.0f));
+		EnemyController aEnemy = Enemies().First(e => e.transform.position.z < 10.0f);
+		int aHP = aEnemy.GetHP();
+		float aZ = aEnemy.transform.position.z;
+		Assert.True(aEnemy.Damage(1, 5.0f));
+		Assert.Equal(aHP - 1, aEnemy.GetHP());
+		PlayerLoop.Frame();
+		Assert.True(aEnemy.transform.position.z > aZ);
+
+		Assert.True(aEnemy.Damage(aHP, 0.0f));
+		Assert.True(aEnemy.IsDead());
+		Assert.Equal(EnemyAction.DETH, aEnemy.GetAction());
+		Assert.False(aEnemy.Damage(1, 0.0f));
+		int aStones = GameData.GetPoint();
+		Assert.True(Play.Until(() => aEnemy == null, 2.0f));
+		Assert.True(Play.Until(() => GameData.GetPoint() > aStones, 3.0f));
+	}
+
+	[Fact]
+	public void StageCorrectionsScaleEnemiesFromTheirStage()
+	{
+		Play.Fresh();
+		Assert.Null(StageCorrections.GetStageCorrection(0));
+		StageCorrection aFirst = StageCorrections.GetStageCorrection(1);
+		StageCorrection aLate = StageCorrections.GetStageCorrection(300);
+		Assert.NotSame(aFirst, aLate);
+		GameData.SetStage(300);
+		Assert.Equal((int)(100 + 100 * aLate.FixedHPRate + 100 * aLate.StageHPRate * 300), aLate.GetHP(100));
+		Assert.True(aLate.GetHP(100) > aFirst.GetHP(100));
+		Assert.True(aLate.GetSpeed(1.0f) > aFirst.GetSpeed(1.0f));
+		Assert.True(aLate.GetExtraSpeedGainRate() > 1.0f);
+	}
+
+	[Fact]
+	public void DoingNothingLosesALateStageAndRetryCountsAndRestarts()
+	{
+		StartStage(150);
+		Assert.True(Play.Opened("Lose", 90.0f));
+		Assert.True(GameManager.IsPause());
+		Assert.Equal(0, Player.GetHP());
+		Play.Tap("Retry");
+		Assert.Equal(1, GameData.GetRetry());
+		Assert.True(GameManager.IsStage());
+		Assert.False(Play.IsOpen("Lose"));
+		Assert.Equal(Player.GetMaxHP(), Player.GetHP());
+	}
+
+	[Fact]
+	public void LosingShowsTheStagesMessageAndBackReturnsToTheStatusScreen()
+	{
+		StartStage(5);
+		Assert.True(Play.Until(() => EnemyPool.GetCount() > 0, 10.0f));
+		Player.SetHP(0);
+		Assert.True(Play.Opened("Lose", 5.0f));
+		Assert.Equal(GameOverMessages.GetGameOverMessage(5).Length > 0, Play.Text("GameOverMessageText").Length > 0);
+		Assert.Equal("Stones earned", Play.Text("GetStone"));
+		Play.Tap("Lose/Back");
+		Assert.True(Play.IsOpen("MainMenu"));
+		Assert.False(GameManager.IsStage());
+		Assert.Equal(1, GameData.GetRetry());
+		Assert.Equal(5, GameData.GetStage());
+	}
+
+	[Fact]
+	public void PauseFreezesTheGameUntilResumedAndItsRetryAndBackWork()
+	{
+		StartStage(2);
+		Assert.True(Play.Until(() => EnemyPool.GetCount() > 0, 10.0f));
+		Play.Tap("Pause");
+		Assert.True(Play.IsOpen("Pause"));
+		Assert.True(GameManager.IsPause());
+		Vector3 aPosition = Enemies()[0].transform.position;
+		Host.Wait(2.0f);
+		Assert.Equal(aPosition, Enemies()[0].transform.position);
+		Play.Tap("Resume");
+		Assert.False(GameManager.IsPause());
+		Host.Wait(1.0f);
+		Assert.NotEqual(aPosition, Enemies()[0].transform.position);
+
+		Play.Tap("Pause");
+		Play.Tap("Pause/Retry");
+		Assert.True(GameManager.IsStage());
+		Assert.Equal(1, GameData.GetRetry());
+		Play.Until(() => false, 4.0f);
+		Play.Tap("Pause");
+		Play.Tap("Pause/Back");
+		Assert.True(Play.IsOpen("MainMenu"));
+		Assert.False(Play.IsOpen("Pause"));
+		Assert.False(GameManager.IsStage());
+	}
+
+	[Fact]
+	public void ASubWeaponIsPlacedWhereTheFingerLetsGoAndChargesAgain()
+	{
+		StartStage(2);
+		SubWeaponController aController = EL_Singleton<GUIManager>.GetInstance().SubWeaponController_000.GetComponent<SubWeaponController>();
+		Assert.Equal(101, aController.GetSubWeapon().ID);
+		Assert.True(Play.Until(() => aController.IsUsable() && Enemies().Length > 0, 20.0f));
+		Assert.Null(Host.Press("SubWeaponController_000"));
+		Assert.NotNull(GameObject.Find("SubWeaponMarker(Clone)"));
+		Host.Move(240.0f, 430.0f);
+		Host.Release();
+		PlayerLoop.Frame();
+		Assert.Null(GameObject.Find("SubWeaponMarker(Clone)"));
+		GameObject aPlaced = EL_Singleton<GameManager>.GetInstance().SubWeapons[0];
+		Assert.Equal("SubWeapon_101(Clone)", aPlaced.name);
+		Assert.Equal(0.0f, aController.GetChargeRate());
+		Assert.True(Play.Until(() => aPlaced == null, 5.0f));
+		Assert.Empty(PlayerLoop.Errors);
+	}
+
+	[Fact]
+	public void WinningAnUnlockStageGivesItsWeaponAndTheReviewIsAskedOnceAtStage22()
+	{
+		StartStage(21);
+		int aUnlock = EL_Singleton<GameManager>.GetInstance().GetComponentInChildren<Stage>().UnlockWeaponID;
+		AndroidJavaClass.Calls.Clear();
+		GameManager.ToWin();
+		Assert.True(Play.IsOpen("Win"));
+		Assert.Equal(aUnlock > 0, Host.IsShown(EL_Singleton<GUIManager>.GetInstance().NewWeapon));
+		Play.Until(() => false, 3.0f);
+		Play.Tap("Next");
+		Assert.Equal(22, GameData.GetStage());
+		Assert.True(GameData.IsReviewed());
+		Assert.Equal(1, AndroidJavaClass.Calls.Count(c => c == "AppHelper.goReview"));
+
+		int aStage = Enumerable.Range(1, 300).First(s => ((GameObject)Resources.Load(string.Format("Stages/Stage_{0:000}", s))).GetComponent<Stage>().UnlockWeaponID > 0);
+		int aWeapon = ((GameObject)Resources.Load(string.Format("Stages/Stage_{0:000}", aStage))).GetComponent<Stage>().UnlockWeaponID;
+		GameData.SetStage(aStage);
+		Play.Tap("MainMenu/Start");
+		GameManager.ToWin();
+		Assert.True(Weapons.GetWeapon(aWeapon).IsUnlocked);
+		Assert.True(Host.IsShown(EL_Singleton<GUIManager>.GetInstance().NewWeapon));
+		Play.Until(() => false, 3.0f);
+		Play.Tap("Next");
+		Assert.True(GameManager.GetNewWeaponFlag());
+		Assert.True(Host.IsShown(GUIManager.GetMenu("MainMenu").GetComponent<Menu_MainMenu>().NewWeaponFrame));
+		Assert.Equal(1, AndroidJavaClass.Calls.Count(c => c == "AppHelper.goReview"));
+	}
+}
