@@ -75,7 +75,7 @@ public static class Host
 	/// <summary>A button by its name, or by the end of its path when several share the name.</summary>
 	public static UIButton FindButton(string iName, out string oError)
 	{
-		List<UIButton> aFound = Buttons().Where(b => b.name == iName || Path(b.transform).EndsWith("/" + iName)).ToList();
+		List<UIButton> aFound = Buttons().Where(b => ("/" + Path(b.transform)).EndsWith("/" + iName)).ToList();
 		oError = aFound.Count == 1 ? null
 			: aFound.Count == 0 ? "no button " + iName + " on the screen"
 			: "several buttons " + iName + ": " + string.Join(", ", aFound.Select(b => Path(b.transform)));
@@ -108,7 +108,7 @@ public static class Host
 		string aError;
 		UIButton aFrom = FindButton(iFrom, out aError);
 		if (aFrom == null) return aError;
-		GameObject aTo = PlayerLoop.SceneObjects.FirstOrDefault(o => (o.name == iTo || Path(o.transform).EndsWith("/" + iTo)) && IsOnScreen(o));
+		GameObject aTo = PlayerLoop.SceneObjects.FirstOrDefault(o => ("/" + Path(o.transform)).EndsWith("/" + iTo) && IsOnScreen(o));
 		if (aTo == null) return "nothing called " + iTo + " on the screen";
 		Vector3 aStart = ScreenPoint(aFrom.gameObject), aEnd = ScreenPoint(aTo);
 		UIManager.ForcePressTarget(aFrom);
@@ -156,7 +156,7 @@ public static class Host
 	}
 
 	/// <summary>The app goes to the background and comes back.</summary>
-	public static void Suspend() { PlayerLoop.SendToAll("OnApplicationPause", true); PlayerLoop.Frame(); }
+	public static void Suspend() { PlayerLoop.SendToAll("OnApplicationPause", true); }
 	public static void Resume() { PlayerLoop.SendToAll("OnApplicationPause", false); PlayerLoop.Frame(); }
 
 	/// <summary>Taps a label of the immediate-mode GUI (the viewer camera's buttons).</summary>

@@ -270,7 +270,7 @@ public static partial class SceneBuilder
 
 	static Menu_Debug DebugMenu(GameObject iParent)
 	{
-		Menu_Debug aMenu = Menu<Menu_Debug>(iParent, "DebugMenu", true, true);
+		Menu_Debug aMenu = Menu<Menu_Debug>(iParent, "DebugMenu", true, false);
 		GameObject aWindow = aMenu.gameObject;
 		string[] aRows = { "Strength", "Agility", "PowerShot", "MoveSpeed", "WeaponID", "Stage", "Point" };
 		SpriteText[] aTexts = Array(aRows.Length, i =>

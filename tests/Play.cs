@@ -41,6 +41,13 @@ static class Play
 	/// <summary>A used save slot 0 at that stage with those stones, loaded into the status screen.</summary>
 	public static void StatusScreen(int iStage, int iStones)
 	{
+		LoadSlot(iStage, iStones);
+		Assert.True(IsOpen("MainMenu"));
+	}
+
+	/// <summary>Makes save slot 0 at that stage with those stones and loads it from the title.</summary>
+	public static void LoadSlot(int iStage, int iStones)
+	{
 		GameData.New(0);
 		GameData.Load(0);
 		GameData.SetStage(iStage);
@@ -50,7 +57,6 @@ static class Play
 		GameData.Save(false);
 		Tap("GameStart");
 		Tap("Data_0/SaveDataUI");
-		Assert.True(IsOpen("MainMenu"));
 	}
 
 	/// <summary>Runs frames until the condition holds (at most that many game seconds).</summary>
