@@ -91,12 +91,8 @@ public static class Host
 	/// <summary>Taps a named button; returns an error text, or null.</summary>
 	public static string Tap(string iName)
 	{
-		string aError;
-		UIButton aButton = FindButton(iName, out aError);
-		if (aButton == null) return aError;
-		UIManager.ForcePressTarget(aButton);
-		Vector3 aPoint = ScreenPoint(aButton.gameObject);
-		Press(aPoint.x, aPoint.y);
+		string aError = Press(iName);
+		if (aError != null) return aError;
 		Release();
 		Wait(SETTLE_SECONDS);
 		return null;

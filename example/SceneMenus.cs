@@ -114,13 +114,29 @@ public static partial class SceneBuilder
 		Button(aWindow, "Close", 180.0f, -300.0f);
 	}
 
-	/// <summary>The parts the two upgrade windows share: texts, the upgrade buttons, the arrow.</summary>
+	/// <summary>The parts the two upgrade windows share: the cost, the message, the upgrade buttons and the arrow.</summary>
 	static GameObject UpgradeWindow<T>(GameObject iLayer, string iName, out T oMenu) where T : Menu
 	{
 		oMenu = Menu<T>(iLayer, iName, true, true, "SubMenu_Highlight", 0.5f);
 		GameObject aWindow = oMenu.gameObject;
 		aWindow.transform.localPosition = new Vector3(0.0f, -100.0f, 0.0f);
 		Button(aWindow, "Close", 180.0f, 120.0f);
+		GameObject aPoint = Obj("Point", aWindow, 0.0f, 0.0f);
+		GameObject aUpgrade = Button(aWindow, "Upgrade", 0.0f, -80.0f, 160.0f, 50.0f);
+		GameObject aDisable = Obj("UpgradeDisable", aWindow, 0.0f, -80.0f);
+		GameObject aMax = Obj("UpgradeMax", aWindow, 0.0f, -80.0f);
+		Text(aMax, "MaxText", 0.0f, 0.0f, "MAX");
+		GameObject aArrow = Obj("UpgradeArrow", aWindow, 0.0f, 40.0f);
+		Clips(aArrow, "UpgradeArrow", 0.5f);
+		foreach (var (aField, aValue) in new (string, object)[] {
+			("CurrentStatus", Text(aWindow, "CurrentStatus", -60.0f, 40.0f)), ("NextStatus", Text(aWindow, "NextStatus", 60.0f, 40.0f)),
+			("Point", aPoint), ("Cost", Text(aPoint, "Cost")), ("Message", Text(aWindow, "Message", 0.0f, -30.0f)),
+			("Upgrade", aUpgrade), ("UpgradeText", Text(aUpgrade, "UpgradeText")),
+			("UpgradeDisable", aDisable), ("UpgradeDisableText", Text(aDisable, "UpgradeDisableText")),
+			("UpgradeMax", aMax), ("UpgradeArrow", aArrow), ("ShopButton", sShop), ("StartButton", sStartButton.GetComponent<EZGUI_Button>()) })
+		{
+			typeof(T).GetField(aField).SetValue(oMenu, aValue);
+		}
 		return aWindow;
 	}
 
@@ -130,22 +146,7 @@ public static partial class SceneBuilder
 		GameObject aWindow = UpgradeWindow(iLayer, "UpgradeSkill", out aMenu);
 		aMenu.Images = Array(4, i => Obj("Image_" + (i + 1), aWindow, -150.0f, 60.0f));
 		aMenu.Description = Text(aWindow, "Description", 0.0f, 100.0f);
-		aMenu.CurrentStatus = Text(aWindow, "CurrentStatus", -60.0f, 40.0f);
-		aMenu.NextStatus = Text(aWindow, "NextStatus", 60.0f, 40.0f);
-		aMenu.Point = Obj("Point", aWindow, 0.0f, 0.0f);
-		aMenu.Cost = Text(aMenu.Point, "Cost");
-		aMenu.Message = Text(aWindow, "Message", 0.0f, -30.0f);
-		aMenu.Upgrade = Button(aWindow, "Upgrade", 0.0f, -80.0f, 160.0f, 50.0f);
-		aMenu.UpgradeText = Text(aMenu.Upgrade, "UpgradeText");
-		aMenu.UpgradeDisable = Obj("UpgradeDisable", aWindow, 0.0f, -80.0f);
-		aMenu.UpgradeDisableText = Text(aMenu.UpgradeDisable, "UpgradeDisableText");
-		aMenu.UpgradeMax = Obj("UpgradeMax", aWindow, 0.0f, -80.0f);
-		Text(aMenu.UpgradeMax, "MaxText", 0.0f, 0.0f, "MAX");
-		aMenu.UpgradeArrow = Obj("UpgradeArrow", aWindow, 0.0f, 40.0f);
-		Clips(aMenu.UpgradeArrow, "UpgradeArrow", 0.5f);
 		aMenu.SkillSelection = sSkillSelection;
-		aMenu.ShopButton = sShop;
-		aMenu.StartButton = sStartButton.GetComponent<EZGUI_Button>();
 	}
 
 	static void UpgradeSubWeapon(GameObject iLayer)
@@ -154,23 +155,8 @@ public static partial class SceneBuilder
 		GameObject aWindow = UpgradeWindow(iLayer, "UpgradeSubWeapon", out aMenu);
 		aMenu.LockIcon = Obj("LockIcon", aWindow, -150.0f, 60.0f);
 		aMenu.Icon = Obj("Icon", aWindow, -150.0f, 60.0f).transform;
-		aMenu.CurrentStatus = Text(aWindow, "CurrentStatus", -60.0f, 40.0f);
-		aMenu.NextStatus = Text(aWindow, "NextStatus", 60.0f, 40.0f);
 		aMenu.ArrowIcon = Obj("ArrowIcon", aWindow, 0.0f, 40.0f);
-		aMenu.Point = Obj("Point", aWindow, 0.0f, 0.0f);
-		aMenu.Cost = Text(aMenu.Point, "Cost");
-		aMenu.Message = Text(aWindow, "Message", 0.0f, -30.0f);
-		aMenu.Upgrade = Button(aWindow, "Upgrade", 0.0f, -80.0f, 160.0f, 50.0f);
-		aMenu.UpgradeText = Text(aMenu.Upgrade, "UpgradeText");
-		aMenu.UpgradeDisable = Obj("UpgradeDisable", aWindow, 0.0f, -80.0f);
-		aMenu.UpgradeDisableText = Text(aMenu.UpgradeDisable, "UpgradeDisableText");
-		aMenu.UpgradeMax = Obj("UpgradeMax", aWindow, 0.0f, -80.0f);
-		Text(aMenu.UpgradeMax, "MaxText", 0.0f, 0.0f, "MAX");
-		aMenu.UpgradeArrow = Obj("UpgradeArrow", aWindow, 0.0f, 40.0f);
-		Clips(aMenu.UpgradeArrow, "UpgradeArrow", 0.5f);
 		aMenu.SubweaponSelection = sSubweaponSelection;
-		aMenu.ShopButton = sShop;
-		aMenu.StartButton = sStartButton.GetComponent<EZGUI_Button>();
 	}
 
 	static void Shop(GameObject iRoot)
