@@ -123,6 +123,8 @@ namespace UnityEngine
 		/// <summary>Approximate equality, as in Unity (difference shorter than 1e-5).</summary>
 		public static bool operator ==(Vector3 iA, Vector3 iB) { return (iA - iB).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=(Vector3 iA, Vector3 iB) { return !(iA == iB); }
+
+		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	/// <summary>Rotation quaternion. Euler angles are in degrees, applied z, then x, then y (Unity's order).</summary>
