@@ -373,10 +373,7 @@ public class GameData : EL_Singleton<GameData>
 			}
 		}
 
-		// 全スロットで同一値を使用するもの.
-		sUseSE = PlayerPrefs.GetInt(SYSTEM_USE_SE, 1) == 1;
-		sUseBGM = PlayerPrefs.GetInt(SYSTEM_USE_BGM, 1) == 1;
-		sUseVIBE = PlayerPrefs.GetInt(SYSTEM_USE_VIBE, 0) == 1;
+		LoadSystemOptions();
 
 		// 各スロットから読み出すもの.
 		sStage = GetSlotInt(SLOT_STAGE, 0);
@@ -413,6 +410,14 @@ public class GameData : EL_Singleton<GameData>
 		return true;
 	}
 
+	// 全スロットで同一値を使用するもの.
+	private static void LoadSystemOptions()
+	{
+		sUseSE = PlayerPrefs.GetInt(SYSTEM_USE_SE, 1) == 1;
+		sUseBGM = PlayerPrefs.GetInt(SYSTEM_USE_BGM, 1) == 1;
+		sUseVIBE = PlayerPrefs.GetInt(SYSTEM_USE_VIBE, 0) == 1;
+	}
+
 	protected override void Initialize(){
 		sCurrentSlot = SLOT_MAX;
 		sStage = 1;
@@ -426,10 +431,7 @@ public class GameData : EL_Singleton<GameData>
 		// デイリープレゼント判定周り(起動時1回だけ)
 		LoadDailyPresentStatus();
 
-		// 全スロットで同一値を使用するもの.
-		sUseSE = PlayerPrefs.GetInt(SYSTEM_USE_SE, 1) == 1;
-		sUseBGM = PlayerPrefs.GetInt(SYSTEM_USE_BGM, 1) == 1;
-		sUseVIBE = PlayerPrefs.GetInt(SYSTEM_USE_VIBE, 0) == 1;
+		LoadSystemOptions();
 
 		// エンディングチェック
 		sIsEndingAchieved = PlayerPrefs.GetInt(ENDING_ACHIEVED, 0) == 1;

@@ -1,6 +1,4 @@
 // Stand-in for the EZ GUI asset: only what the game's scripts and the start call.
-using System;
-using System.Reflection;
 using EZGUI_Priority;
 using UnityEngine;
 
@@ -34,20 +32,6 @@ public class UIButton : MonoBehaviour
 		if (evt != whenToInvoke) return;
 		if (scriptWithMethodToInvoke == null || string.IsNullOrEmpty(methodToInvoke)) return;
 
-		MethodInfo method = FindMethod(scriptWithMethodToInvoke.GetType(), methodToInvoke);
-		if (method != null) method.Invoke(scriptWithMethodToInvoke, null);
-	}
-
-	// Most-derived instance method of that name without parameters, public or private.
-	static MethodInfo FindMethod(Type type, string name)
-	{
-		for (Type t = type; t != null; t = t.BaseType)
-		{
-			MethodInfo method = t.GetMethod(name,
-				BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
-				null, Type.EmptyTypes, null);
-			if (method != null) return method;
-		}
-		return null;
+		PlayerLoop.Call(scriptWithMethodToInvoke, methodToInvoke, null);
 	}
 }

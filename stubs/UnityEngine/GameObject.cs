@@ -11,14 +11,12 @@ namespace UnityEngine
 	{
 		List<Component> mComponents = new List<Component>();
 		bool mActive = true;
-		internal bool mAwoken;
 		internal bool mIsAsset;
 		public int layer;
 		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-		internal GameObject(string iName, bool iRegister)
+		public GameObject(string iName)
 		{
 			name = iName;
 			Attach(new Transform());

@@ -89,7 +89,7 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject copy = new GameObject(parent == null ? source.name + "(Clone)" : source.name, false);
+			GameObject copy = new GameObject(parent == null ? source.name + "(Clone)" : source.name);
 			copy.SetActiveFlag(source.active);
 			copy.layer = source.layer;
 			copy.tag = source.tag;

@@ -51,6 +51,8 @@ namespace UnityEngine
 		public static void EndLoad()
 		{
 			sLoading = false;
+			sObjects.RemoveAll(o => o.mIsAsset);
+			sBehaviours.RemoveAll(b => b.gameObject.mIsAsset);
 			foreach (GameObject o in sObjects.ToArray()) AwakeObject(o);
 		}
 
