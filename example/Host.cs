@@ -101,14 +101,11 @@ public static class Host
 	/// <summary>Presses on a named button, moves over a few frames to another shown object and lets go there.</summary>
 	public static string Drag(string iFrom, string iTo)
 	{
-		string aError;
-		UIButton aFrom = FindButton(iFrom, out aError);
-		if (aFrom == null) return aError;
 		GameObject aTo = PlayerLoop.SceneObjects.FirstOrDefault(o => ("/" + Path(o.transform)).EndsWith("/" + iTo) && IsOnScreen(o));
 		if (aTo == null) return "nothing called " + iTo + " on the screen";
-		Vector3 aStart = ScreenPoint(aFrom.gameObject), aEnd = ScreenPoint(aTo);
-		UIManager.ForcePressTarget(aFrom);
-		Press(aStart.x, aStart.y);
+		string aError = Press(iFrom);
+		if (aError != null) return aError;
+		Vector3 aStart = Input.mousePosition, aEnd = ScreenPoint(aTo);
 		for (int i = 1; i <= 10; i++)
 		{
 			Vector3 aPoint = Vector3.Lerp(aStart, aEnd, i / 10.0f);
