@@ -47,11 +47,12 @@ public static partial class SceneBuilder
 		Text(aManager.NewWeapon, "Text", 0.0f, 60.0f, "NEW WEAPON");
 		aManager.NewWeapon.SetActiveRecursively(false);
 
-		// menus (sub windows on a layer nearer the UI camera)
+		// menus (dialogs and sub windows on layers nearer the UI camera)
 		Opening(aRoot);
 		SelectData(aRoot);
-		DeleteSaveData(aRoot);
 		MainMenu(aRoot);
+		GameObject aFront = Obj("FrontLayer", aRoot, 0.0f, 0.0f, -30.0f);
+		DeleteSaveData(aFront);
 		GameObject aLayer300 = Obj("MenuLayer300", aRoot, 0.0f, 0.0f, -30.0f);
 		SelectWeapon(aLayer300);
 		SelectSubWeapon(aLayer300);
@@ -59,11 +60,11 @@ public static partial class SceneBuilder
 		UpgradeSubWeapon(aLayer300);
 		((Menu_MainMenu)sMainMenu).MenuLayer300 = aLayer300;
 		Shop(aRoot);
-		Option(aRoot);
-		Help(aRoot);
-		aManager.PauseResumeButton = Pause(aRoot);
-		Win(aRoot);
-		Lose(aRoot);
+		Option(aFront);
+		Help(aFront);
+		aManager.PauseResumeButton = Pause(aFront);
+		Win(aFront);
+		Lose(aFront);
 
 		ComboNumber aCombo = Obj("ComboNumber", aRoot, 150.0f, 250.0f).AddComponent<ComboNumber>();
 		Clips(aCombo.gameObject, "Combo_FadeIn", 0.3f);
@@ -173,11 +174,10 @@ public static partial class SceneBuilder
 		Button(aWindow, "Back", -180.0f, -350.0f);
 	}
 
-	static void DeleteSaveData(GameObject iRoot)
+	static void DeleteSaveData(GameObject iLayer)
 	{
-		Menu_DeleteDataDialog aMenu = Menu<Menu_DeleteDataDialog>(iRoot, "DeleteSaveData", true, true);
+		Menu_DeleteDataDialog aMenu = Menu<Menu_DeleteDataDialog>(iLayer, "DeleteSaveData", true, true);
 		GameObject aWindow = aMenu.gameObject;
-		aWindow.transform.localPosition = new Vector3(0.0f, 0.0f, -30.0f);
 		aMenu.Title = Text(aWindow, "Title", 0.0f, 100.0f);
 		aMenu.ConfirmText = Text(aWindow, "ConfirmText", 0.0f, 30.0f);
 		Button(aWindow, "DEL_Yes", -80.0f, -60.0f);

@@ -64,7 +64,6 @@ public static partial class SceneBuilder
 		aMenu.Shop = sShop;
 		Clips(sShop, "ShopButton_Blink", 1.0f);
 		sShop.AddComponent<Renderer>();
-		aMenu.MenuLayer300 = null;
 		sStartButton = Button(aWindow, "Start", 120.0f, -320.0f, 160.0f, 60.0f);
 		Button(aWindow, "Back", -160.0f, -320.0f);
 	}
@@ -173,11 +172,10 @@ public static partial class SceneBuilder
 		Button(aWindow, "Back", -180.0f, -340.0f);
 	}
 
-	static void Option(GameObject iRoot)
+	static void Option(GameObject iLayer)
 	{
-		Menu_Option aMenu = Menu<Menu_Option>(iRoot, "OptionWindow", false, true);
+		Menu_Option aMenu = Menu<Menu_Option>(iLayer, "OptionWindow", false, true);
 		GameObject aWindow = aMenu.gameObject;
-		aWindow.transform.localPosition = new Vector3(0.0f, 0.0f, -30.0f);
 		aMenu.ButtonBGM = Button(aWindow, "BGM", 60.0f, 150.0f);
 		aMenu.BGMText = Text(aWindow, "BGMText", -60.0f, 150.0f);
 		aMenu.ButtonSE = Button(aWindow, "SE", 60.0f, 90.0f);
@@ -190,11 +188,10 @@ public static partial class SceneBuilder
 		Button(aWindow, "Close", 160.0f, -250.0f);
 	}
 
-	static void Help(GameObject iRoot)
+	static void Help(GameObject iLayer)
 	{
-		Menu_Help aMenu = Menu<Menu_Help>(iRoot, "HelpWindow", false, true);
+		Menu_Help aMenu = Menu<Menu_Help>(iLayer, "HelpWindow", false, true);
 		GameObject aWindow = aMenu.gameObject;
-		aWindow.transform.localPosition = new Vector3(0.0f, 0.0f, -30.0f);
 		aMenu.HelpScrollList = Obj("HelpList", aWindow).AddComponent<UIScrollList>();
 		aMenu.HelpMaterial = new Material();
 		aMenu.HelpMaterial2 = new Material();
@@ -202,11 +199,10 @@ public static partial class SceneBuilder
 	}
 
 	/// <summary>Returns the Resume button (GUIManager presses it to take the pause window away).</summary>
-	static GameObject Pause(GameObject iRoot)
+	static GameObject Pause(GameObject iLayer)
 	{
-		Menu_Pause aMenu = Menu<Menu_Pause>(iRoot, "Pause", true, false);
+		Menu_Pause aMenu = Menu<Menu_Pause>(iLayer, "Pause", true, false);
 		GameObject aWindow = aMenu.gameObject;
-		aWindow.transform.localPosition = new Vector3(0.0f, 0.0f, -30.0f);
 		GameObject aResume = Button(aWindow, "Resume", 0.0f, 100.0f, 200.0f, 60.0f);
 		aMenu.Resume = Text(aResume, "Text");
 		aMenu.Retry = Text(Button(aWindow, "Retry", 0.0f, 0.0f, 200.0f, 60.0f), "Text");
@@ -214,11 +210,10 @@ public static partial class SceneBuilder
 		return aResume;
 	}
 
-	static void Win(GameObject iRoot)
+	static void Win(GameObject iLayer)
 	{
-		Menu_Result aMenu = Menu<Menu_Result>(iRoot, "Win", true, false);
+		Menu_Result aMenu = Menu<Menu_Result>(iLayer, "Win", true, false);
 		GameObject aWindow = aMenu.gameObject;
-		aWindow.transform.localPosition = new Vector3(0.0f, 0.0f, -30.0f);
 		aMenu.StageNumber = Obj("StageNumber", aWindow, 0.0f, 300.0f).AddComponent<StartStageUI>();
 		Numbers(aMenu.StageNumber, false);
 		aMenu.StageClear = Obj("StageClear", aWindow, 0.0f, 220.0f);
@@ -240,11 +235,10 @@ public static partial class SceneBuilder
 		sNextButton = Button(aWindow, "Next", 0.0f, -300.0f, 200.0f, 60.0f);
 	}
 
-	static void Lose(GameObject iRoot)
+	static void Lose(GameObject iLayer)
 	{
-		Menu_Lose aMenu = Menu<Menu_Lose>(iRoot, "Lose", true, false);
+		Menu_Lose aMenu = Menu<Menu_Lose>(iLayer, "Lose", true, false);
 		GameObject aWindow = aMenu.gameObject;
-		aWindow.transform.localPosition = new Vector3(0.0f, 0.0f, -30.0f);
 		aMenu.GameOverMessage = Obj("GameOverMessage", aWindow, 0.0f, 150.0f);
 		aMenu.GameOverMessageText = Text(aMenu.GameOverMessage, "GameOverMessageText");
 		aMenu.GetStone = Text(aWindow, "GetStone", -60.0f, 50.0f);

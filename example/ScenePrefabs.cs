@@ -124,7 +124,6 @@ public static partial class SceneBuilder
 		aWeapon.AddComponent<EL_ObjectLinker>();
 		GameObject aParticle = Prefab(null, Obj("ExplosionParticle"));
 		aParticle.AddComponent<ParticleEmitter>();
-		GameObject aCutin = null;
 		switch (iType)
 		{
 			case 1:
@@ -141,7 +140,6 @@ public static partial class SceneBuilder
 				aDynamite.ExplosionScale = Vector3.one;
 				aDynamite.ExplosionSeconds = 1.0f;
 				aDynamite.ExplosionParticle = aParticle;
-				aDynamite.CutinEffect = aCutin;
 				aWeapon.AddComponent<EL_FrameAnimation>();
 				Trigger(aWeapon, aDynamite.Range);
 				break;

@@ -6,7 +6,6 @@ using UnityEngine;
 /// <summary>The data singletons, the managers, the battle field, the player and the cameras.</summary>
 public static partial class SceneBuilder
 {
-	static Transform sMainCamera;
 	static GameObject sScoreStoneIconUI;
 
 	/// <summary>Every sound the scripts and the prefabs play; the BGMs loop.</summary>
@@ -73,7 +72,6 @@ public static partial class SceneBuilder
 		aMain.AddComponent<Camera>().fieldOfView = 60.0f;
 		aMain.AddComponent<EL_CameraQuake>();
 		if (iViewer) aMain.AddComponent<EasyViewerCamera>();
-		sMainCamera = aMain.transform;
 		Clips(aGameCamera, "GameCamera_Start", 1.0f, "GameCamera_Win", 2.0f);
 		aGameCamera.AddComponent<EL_FrameAnimation>();
 		GameCamera aCamera = aGameCamera.AddComponent<GameCamera>();
@@ -140,8 +138,6 @@ public static partial class SceneBuilder
 		aController.Faces = sFaces;
 		Load(aController, Data("PlayerController.json"));
 	}
-
-	static GameObject sWaveEffect;
 
 	static void BuildEffectPool()
 	{
