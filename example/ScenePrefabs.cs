@@ -16,7 +16,7 @@ public static partial class SceneBuilder
 			aDigit.AddComponent<SpriteText>().Text = i.ToString();
 			return Prefab(null, aDigit).transform;
 		});
-		foreach (JToken aWeapon in Data("Weapons.json")["WeaponList"]) WeaponPrefabs((int)aWeapon["ID"], (int)aWeapon["BulletOfTimes"]);
+		foreach (Weapon aWeapon in Data("Weapons.json")["WeaponList"].ToObject<Weapon[]>()) WeaponPrefabs(aWeapon.ID, aWeapon.BulletOfTimes);
 		GameObject aEnemyBullet = EnemyBulletPrefab();
 		foreach (JProperty aEnemy in ((JObject)Data("EnemyPrefabs.json")).Properties()) EnemyPrefab(aEnemy.Name, aEnemy.Value, aEnemyBullet);
 		for (int aType = 1; aType <= 5; aType++)
@@ -24,10 +24,10 @@ public static partial class SceneBuilder
 			for (int aLevel = 1; aLevel <= 3; aLevel++) SubWeaponPrefabs(aType * 100 + aLevel, aType, aLevel);
 		}
 		JToken[] aStages = Data("Stages.json")["Stages"].ToArray();
-		for (int i = 0; i < aStages.Length; i++)
+		for (int i = 0; i <= GameData.STAGE_MAX; i++)
 		{
 			GameObject aStage = Obj(string.Format("Stage_{0:000}", i));
-			Load(aStage.AddComponent<Stage>(), aStages[i]);
+			Load(aStage.AddComponent<Stage>(), aStages.Last(s => (int)s["BeginStage"] <= i));
 			if (i == 0) TutorialStage(aStage);
 			Prefab(aStage.name.Insert(0, "Stages/"), aStage);
 		}
