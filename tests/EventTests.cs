@@ -35,8 +35,6 @@ public class EventTests
 		WatchEvent("Opening(Clone)");
 		Assert.True(GameManager.IsStage());
 		Assert.Equal(0, GameData.GetStage());
-		Player.SetSkillLevel(1, 20);
-		Player.CalculateStatus();
 
 		SubWeaponController aSubWeapon = EL_Singleton<GUIManager>.GetInstance().SubWeaponController_000.GetComponent<SubWeaponController>();
 		Stage aStage = EL_Singleton<GameManager>.GetInstance().GetComponentInChildren<Stage>();
@@ -50,6 +48,7 @@ public class EventTests
 				int aNumber = aShown.Count;
 				Assert.Equal(aNumber < 6, aSubWeapon.isLocked);
 				if (aNumber == 4 || aNumber == 5) Assert.True(aStage.GetWaveIndex() >= aNumber - 2);
+				if (aNumber == 7) Assert.True(EnemyPool.GetCount() > 3);
 				if (aNumber == 8) Assert.True(EnemyPool.GetCount() <= 3);
 				if (aNumber == 1) Assert.Equal(new Color(0.0f, 0.0f, 0.0f, 0.3f), EL_Singleton<ScreenFilter>.GetInstance().guiTexture.color);
 				if (aNumber != 7) Assert.Equal(aNumber != 3, GameManager.IsPause());
