@@ -104,7 +104,7 @@ public static partial class SceneBuilder
 		aController.HPLocator = Obj("HPLocator", aEnemy, 0.0f, 1.5f).transform;
 		aController.DistanceAttack = iBullet;
 		Type aAI = typeof(EnemyAI).Assembly.GetType("EnemyAI_" + iName.Substring(iName.IndexOf('_') + 1));
-		Load(aEnemy.AddComponent(aAI), iValues["EnemyAI"]);
+		Load(aEnemy.AddComponent(aAI), iValues[aAI.Name]);
 		aEnemy.AddComponent<EL_FrameAnimation>();
 		Animation aAnimation = Clips(aEnemy, ((JObject)iValues["Clips"]).Properties().SelectMany(p => new object[] { p.Name, (float)p.Value }).ToArray());
 		aAnimation["idling"].wrapMode = WrapMode.Loop;

@@ -65,9 +65,9 @@ public static partial class SceneBuilder
 	static void BuildWorld(bool iViewer)
 	{
 		// cameras: the game camera carries the main camera (zoomed while a sub weapon marker is up)
-		GameObject aGameCamera = Obj("GameCamera");
-		GameObject aMain = Obj("Main Camera", aGameCamera, 0.0f, 4.0f, -5.0f);
-		aMain.transform.localRotation = Quaternion.Euler(28.0f, 0.0f, 0.0f);
+		GameObject aGameCamera = Obj("GameCamera", (Transform)null, 0.0f, 4.0f, -5.0f);
+		aGameCamera.transform.localRotation = Quaternion.Euler(28.0f, 0.0f, 0.0f);
+		GameObject aMain = Obj("Main Camera", aGameCamera);
 		aMain.tag = "MainCamera";
 		aMain.AddComponent<Camera>().fieldOfView = 60.0f;
 		aMain.AddComponent<EL_CameraQuake>();

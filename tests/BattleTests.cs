@@ -151,7 +151,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void ASubWeaponIsPlacedWhereTheFingerLetsGoAndChargesAgain()
+	public void ASubWeaponIsPlacedWhereTheFingerLetsGoChargesAgainAndThePlayerStillMoves()
 	{
 		StartStage(2);
 		SubWeaponController aController = EL_Singleton<GUIManager>.GetInstance().SubWeaponController_000.GetComponent<SubWeaponController>();
@@ -168,6 +168,28 @@ public class BattleTests
 		Assert.Equal(0.0f, aController.GetChargeRate());
 		Assert.True(Play.Until(() => aPlaced == null, 5.0f));
 		Assert.Empty(PlayerLoop.Errors);
+
+		// the camera is back where it was, so the player still moves toward the finger
+		Transform aPlayer = Player.GetController().transform;
+		float aX = aPlayer.position.x;
+		Host.Press(420.0f, 300.0f);
+		Host.Wait(1.0f);
+		Host.Release();
+		Assert.True(aPlayer.position.x > aX + 0.5f);
+	}
+
+	[Fact]
+	public void AnEnemyKilledInTheFrameItAppearsDies()
+	{
+		StartStage(1);
+		Player.GetController().SetAttack(false);
+		GameObject aEnemy = EnemyPoints.GenerateEnemy(global::Enemies.GetEnemy(1), 0);
+		Vector3 aPosition = aEnemy.transform.position + Vector3.up * 0.6f;
+		for (int i = 0; i < aEnemy.GetComponent<EnemyController>().GetHP(); i += Player.GetAttack())
+		{
+			Object.Instantiate(Resources.Load("Bullets/Bullet_001"), aPosition, Quaternion.identity);
+		}
+		Assert.True(Play.Until(() => aEnemy == null, 5.0f));
 	}
 
 	[Fact]

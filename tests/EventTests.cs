@@ -143,12 +143,21 @@ public class EventTests
 	}
 
 	[Fact]
-	public void AutoPlayPlaysAloneAndLogsEveryThreeSeconds()
+	public void AutoPlayPlaysAloneWithItsStrongestWeaponAndLogsEveryThreeSeconds()
 	{
 		File.Delete(Property.logfile);
 		Play.Fresh();
 		Host.Boot(true);
-		Play.LoadSlot(1, 0);
+		GameData.New(0);
+		GameData.Load(0);
+		GameData.SetStage(1);
+		Weapons.GetWeapon(2).IsUnlocked = true;
+		Weapons.GetWeapon(3).IsUnlocked = true;
+		GameData.Save(false);
+		Play.Tap("GameStart");
+		Play.Tap("Data_0/SaveDataUI");
+		Assert.True(Play.Until(() => GameManager.IsStage(), 10.0f));
+		Assert.Equal(3, Player.GetWeaponID());
 		Assert.True(Play.Until(() => GameData.GetStage() == 3, 180.0f));
 		string[] aLines = File.ReadAllLines(Property.logfile, System.Text.Encoding.Unicode);
 		Assert.InRange(aLines.Length, (int)(Time.time / 3) - 1, (int)(Time.time / 3) + 1);

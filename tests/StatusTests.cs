@@ -91,6 +91,7 @@ public class StatusTests
 		Play.StatusScreen(5, 0);
 		SubWeapons.GetSubWeapon(102).IsPurchased = true;
 		SubWeapons.GetSubWeapon(201).IsPurchased = true;
+		SubWeapons.GetSubWeapon(301).IsPurchased = true;
 		Play.Tap("SelectSubWeapon");
 		Play.Tap("SubWeapon_3");
 		Assert.NotEmpty(Play.Text("SelectSubWeapon/Description"));
@@ -99,8 +100,12 @@ public class StatusTests
 		Assert.Equal(new[] { 1, 0, 2 }, Slots());
 		Host.Drag("Slot_0/SlotUI/Icon/SubWeaponIcon_102b(Clone)", "Slot_1");
 		Assert.Equal(new[] { 0, 1, 2 }, Slots());
-		Host.Drag("Slot_2/SlotUI/Icon/SubWeaponIcon_201b(Clone)", "SelectSubWeapon/Description");
-		Assert.Equal(new[] { 0, 1, 0 }, Slots());
+		Host.Drag("Slot_2/SlotUI/Icon/SubWeaponIcon_201b(Clone)", "Slot_0");
+		Assert.Equal(new[] { 2, 1, 0 }, Slots());
+		Assert.Null(Host.Drag("SubWeapon_3/SubWeaponUI/Icon/SubWeaponIcon_301b(Clone)", "Slot_2"));
+		Assert.Equal(new[] { 2, 1, 3 }, Slots());
+		Host.Drag("Slot_0/SlotUI/Icon/SubWeaponIcon_201b(Clone)", "SelectSubWeapon/Description");
+		Assert.Equal(new[] { 0, 1, 3 }, Slots());
 		Assert.Empty(PlayerLoop.Errors);
 	}
 

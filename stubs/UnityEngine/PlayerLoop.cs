@@ -144,10 +144,20 @@ namespace UnityEngine
 
 		static bool Runs(Behaviour b) { return !b.mDestroyed && b.enabled && b.gameObject.active && !b.gameObject.mIsAsset && b.mAwoken; }
 
+		/// <summary>Start on the behaviours that have not had it, before their first physics step and Update.</summary>
+		static void StartNew()
+		{
+			foreach (Behaviour b in sBehaviours.ToArray())
+			{
+				if (Runs(b) && !b.mStarted) { b.mStarted = true; Call(b, "Start", null); }
+			}
+		}
+
 		/// <summary>One frame of 1/60 s.</summary>
 		public static void Frame()
 		{
 			Input.BeginFrame();
+			StartNew();
 			Physics.Step();
 			try
 			{
@@ -157,10 +167,7 @@ namespace UnityEngine
 			{
 				Report(e is TargetInvocationException t ? t.InnerException : e);
 			}
-			foreach (Behaviour b in sBehaviours.ToArray())
-			{
-				if (Runs(b) && !b.mStarted) { b.mStarted = true; Call(b, "Start", null); }
-			}
+			StartNew();
 			foreach (Behaviour b in sBehaviours.ToArray())
 			{
 				if (Runs(b) && b.mStarted) Call(b, "Update", null);

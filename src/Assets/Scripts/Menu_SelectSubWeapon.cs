@@ -178,7 +178,7 @@ public class Menu_SelectSubWeapon : Menu {
 					
 					// 슬릇에서 슬릇으로
 					if( mDragID >= 10000 ) {
-						SubWeapons[(mDragID % 10000)].transform.FindChild("SubWeaponUI").FindChild("Icon").gameObject.SetActiveRecursively( false );
+						SubWeapons[Player.GetSubWeaponTypeID(mDragID % 10000)-1].transform.FindChild("SubWeaponUI").FindChild("Icon").gameObject.SetActiveRecursively( false );
 						int tempOrgIndex = (mDragID % 10000);
 						mDragID = Player.GetSubWeaponTypeID(tempOrgIndex);
 						

@@ -115,6 +115,7 @@ public class AutoPlay : MonoBehaviour {
 				Weapon w = Weapons.GetWeapon(weaponId);
 				if (w.IsUnlocked) {
 					Player.SetWeaponID(w.GetID());
+					break;
 				}
 			}
 			
