@@ -12,7 +12,7 @@ using UnityEngine;
 public static class Host
 {
 	/// <summary>How long a person takes between two taps.</summary>
-	public const float SETTLE_SECONDS = 0.5f;
+	const float SETTLE_SECONDS = 0.5f;
 
 	static bool sAutoPlay, sViewer;
 
@@ -73,7 +73,7 @@ public static class Host
 	}
 
 	/// <summary>A button by its name, or by the end of its path when several share the name.</summary>
-	public static UIButton FindButton(string iName, out string oError)
+	static UIButton FindButton(string iName, out string oError)
 	{
 		List<UIButton> aFound = Buttons().Where(b => ("/" + Path(b.transform)).EndsWith("/" + iName)).ToList();
 		oError = aFound.Count == 1 ? null
@@ -82,7 +82,7 @@ public static class Host
 		return aFound.Count == 1 ? aFound[0] : null;
 	}
 
-	public static Vector3 ScreenPoint(GameObject iObject)
+	static Vector3 ScreenPoint(GameObject iObject)
 	{
 		Vector3 aPoint = SceneBuilder.UICamera.WorldToScreenPoint(iObject.transform.position);
 		return new Vector3(aPoint.x, aPoint.y, 0.0f);

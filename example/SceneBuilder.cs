@@ -13,7 +13,7 @@ using UnityEngine;
 public static partial class SceneBuilder
 {
 	/// <summary>Where the data files are (copied next to the program by the build).</summary>
-	public static string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
+	static readonly string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
 
 	/// <summary>UI space: the UI camera shows 1 unit per pixel, (0,0) at the centre of the screen.</summary>
 	public static Camera UICamera { get; private set; }

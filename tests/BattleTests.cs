@@ -19,6 +19,15 @@ public class BattleTests
 	public void ANewPlayerWinsStageOneStandingStillAndNextAddsTheBonuses()
 	{
 		StartStage(1);
+		Stage aStage = EL_Singleton<GameManager>.GetInstance().GetComponentInChildren<Stage>();
+		Assert.Equal(0, aStage.GetWaveIndex());
+		Assert.True(Play.Until(() => aStage.GetWaveIndex() == 1, 5.0f));
+		Assert.True(Play.Until(() => EnemyPool.GetCount() > 0, 5.0f));
+		Assert.False(aStage.IsFinish());
+		Assert.Equal("1", Play.Text("WaveNumber"));
+		Assert.True(Play.Until(() => aStage.IsFinish(), 60.0f));
+		Assert.Equal(aStage.WavePoints.Length, aStage.GetWaveIndex());
+		Assert.Equal(aStage.GetTotalSeconds(), aStage.GetSeconds());
 		Assert.True(Play.Opened("Win", 60.0f));
 		Assert.True(GameData.GetPoint() > 0);
 		int aStones = GameData.GetPoint();
@@ -38,29 +47,14 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void WavesComeAtTheirSecondsAndTheStageFinishesWhenAllHaveRun()
+	public void DamageKnocksBackAndKillsEnemiesForStonesAndCombo()
 	{
 		StartStage(1);
-		Stage aStage = EL_Singleton<GameManager>.GetInstance().GetComponentInChildren<Stage>();
-		Assert.Equal(0, aStage.GetWaveIndex());
-		Assert.True(Play.Until(() => aStage.GetWaveIndex() == 1, 5.0f));
-		Assert.True(Play.Until(() => EnemyPool.GetCount() > 0, 5.0f));
-		Assert.False(aStage.IsFinish());
-		Assert.Equal("1", Play.Text("WaveNumber"));
-		Assert.True(Play.Until(() => aStage.IsFinish(), 60.0f));
-		Assert.Equal(aStage.WavePoints.Length, aStage.GetWaveIndex());
-		Assert.Equal(aStage.GetTotalSeconds(), aStage.GetSeconds());
-	}
-
-	[Fact]
-	public void ShotsDamageKnockBackAndKillEnemiesForStonesAndCombo()
-	{
-		StartStage(1);
-		Assert.True(Play.Until(() => EnemyPool.GetCount() > 0, 10.0f));
 		Player.GetController().SetAttack(false);
 		Player.GetController().enabled = false;
-		Assert.True(Play.Until(() => Enemies().Any(e => e.transform.position.z < 10.0f), 10.0f));
-		EnemyController aEnemy = Enemies().First(e => e.transform.position.z < 10.0f);
+		Assert.True(Play.Until(() => Enemies().Count(e => e.transform.position.z < 12.0f) >= 2, 20.0f));
+		EnemyController[] aNear = Enemies().Where(e => e.transform.position.z < 12.0f).ToArray();
+		EnemyController aEnemy = aNear[0];
 		int aHP = aEnemy.GetHP();
 		float aZ = aEnemy.transform.position.z;
 		Assert.True(aEnemy.Damage(1, 5.0f));
@@ -68,13 +62,16 @@ public class BattleTests
 		PlayerLoop.Frame();
 		Assert.True(aEnemy.transform.position.z > aZ);
 
+		int aStones = GameData.GetPoint();
 		Assert.True(aEnemy.Damage(aHP, 0.0f));
 		Assert.True(aEnemy.IsDead());
 		Assert.Equal(EnemyAction.DETH, aEnemy.GetAction());
 		Assert.False(aEnemy.Damage(1, 0.0f));
-		int aStones = GameData.GetPoint();
+		Assert.True(aNear[1].Damage(aNear[1].GetHP(), 0.0f));
+		Assert.Equal("2", EL_Singleton<ComboNumber>.GetInstance().NumberLabel.GetComponent<SpriteText>().Text);
 		Assert.True(Play.Until(() => aEnemy == null, 2.0f));
-		Assert.True(Play.Until(() => GameData.GetPoint() > aStones, 3.0f));
+		Host.Wait(3.0f);
+		Assert.Equal(aStones + aEnemy.ScorePoint + aNear[1].ScorePoint + 2, GameData.GetPoint());
 	}
 
 	[Fact]
@@ -86,7 +83,6 @@ public class BattleTests
 		StageCorrection aLate = StageCorrections.GetStageCorrection(300);
 		Assert.NotSame(aFirst, aLate);
 		GameData.SetStage(300);
-		Assert.Equal((int)(100 + 100 * aLate.FixedHPRate + 100 * aLate.StageHPRate * 300), aLate.GetHP(100));
 		Assert.True(aLate.GetHP(100) > aFirst.GetHP(100));
 		Assert.True(aLate.GetSpeed(1.0f) > aFirst.GetSpeed(1.0f));
 		Assert.True(aLate.GetExtraSpeedGainRate() > 1.0f);

@@ -54,7 +54,7 @@ public class EventTests
 				if (aNumber == 1) Assert.Equal(new Color(0.0f, 0.0f, 0.0f, 0.3f), EL_Singleton<ScreenFilter>.GetInstance().guiTexture.color);
 				if (aNumber != 7) Assert.Equal(aNumber != 3, GameManager.IsPause());
 			}
-			if (Dialogs().Length > 0 && Time.frameCount % 90 == 0) Assert.Null(Host.Tap(Dialogs().Last().name + "/OK"));
+			if (Dialogs().Length > 0 && i % 90 == 0) Assert.Null(Host.Tap(Dialogs().Last().name + "/OK"));
 		}
 		Assert.Equal(Enumerable.Range(1, 8).Select(n => "TutorialDialog_" + n + "(Clone)"), aShown);
 		Assert.True(Play.Opened("Win", 2.0f));

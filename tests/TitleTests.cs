@@ -78,7 +78,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void DeletingAskesTwiceAndNoKeepsTheSlot()
+	public void DeletingAsksTwiceAndNoKeepsTheSlot()
 	{
 		Play.Fresh();
 		GameData.New(2);

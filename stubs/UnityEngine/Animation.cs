@@ -83,7 +83,6 @@ namespace UnityEngine
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
 		public void Stop() { foreach (AnimationState s in mStates) Rewind(s); }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) Rewind(s); }
 		static void Rewind(AnimationState s) { s.enabled = false; s.time = 0.0f; }
 
 		void Update()

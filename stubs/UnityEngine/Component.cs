@@ -13,12 +13,9 @@ namespace UnityEngine
 		public GameObject gameObject { get { return mGameObject; } }
 		public Transform transform { get { return mGameObject.transform; } }
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
-		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 
 		public T GetComponent<T>() where T : Component { return mGameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
-		public T[] GetComponents<T>() where T : Component { return mGameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return mGameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return mGameObject.GetComponentsInChildren<T>(); }
 
@@ -28,12 +25,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return mGameObject.audio; } }
 		public GUITexture guiTexture { get { return mGameObject.guiTexture; } }
 		public ParticleEmitter particleEmitter { get { return mGameObject.particleEmitter; } }
-		public Camera camera { get { return mGameObject.camera; } }
-
-		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { mGameObject.BroadcastMessage(methodName, parameter, options); }
 
 		internal override void DestroyNow()
 		{
@@ -81,7 +72,5 @@ namespace UnityEngine
 		{
 			PlayerLoop.AddInvoke(this, methodName, Time.time + time);
 		}
-
-		public void CancelInvoke() { PlayerLoop.CancelInvokes(this); }
 	}
 }

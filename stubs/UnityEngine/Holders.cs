@@ -17,7 +17,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material material = new Material();
 	}
 
@@ -28,7 +27,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool loop;
 		public float volume = 1.0f;
 		public void PlayOneShot(AudioClip iClip) { }
@@ -119,7 +117,6 @@ namespace UnityEngine
 				case "getApplicationBootTime": answer = (Clock ?? DateTime.Now).ToString(); break;
 				case "getSoundResume": answer = SoundResume; break;
 				case "isAdsRemoved": answer = 0; break;
-				case "getScreenLockMode": answer = "true"; break;
 			}
 			return answer == null ? default(T) : (T)answer;
 		}

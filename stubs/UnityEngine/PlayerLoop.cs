@@ -121,7 +121,6 @@ namespace UnityEngine
 
 		internal static void QueueDestroy(Object iObject, float iSeconds) { sDestroyQueue.Add((iObject, Time.time + iSeconds)); }
 		internal static void AddInvoke(MonoBehaviour iTarget, string iMethod, float iTime) { sInvokes.Add((iTarget, iMethod, iTime)); }
-		internal static void CancelInvokes(MonoBehaviour iTarget) { sInvokes.RemoveAll(i => i.target == iTarget); }
 		internal static void AddCoroutine(Coroutine iCoroutine) { sCoroutines.Add(iCoroutine); }
 
 		/// <summary>Runs a coroutine up to its next yield.</summary>

@@ -25,7 +25,7 @@ namespace UnityEngine
 			return iPrefab;
 		}
 		/// <summary>Host: a prefab referenced only by inspector fields.</summary>
-		public static GameObject MarkAsset(GameObject iPrefab)
+		static GameObject MarkAsset(GameObject iPrefab)
 		{
 			PlayerLoop.MarkAssetTree(iPrefab);
 			return iPrefab;
@@ -73,15 +73,12 @@ namespace UnityEngine
 
 		static string Get(string key) { string v; return Values.TryGetValue(key, out v) ? v : null; }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { string v = Get(key); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
 		public static float GetFloat(string key, float defaultValue) { string v = Get(key); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue) { return Get(key) ?? defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save() { File.WriteAllText(sPath, JsonConvert.SerializeObject(Values, Formatting.Indented)); }
 	}
 

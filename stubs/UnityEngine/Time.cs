@@ -10,26 +10,23 @@ namespace UnityEngine
 		public static float timeScale = 1.0f;
 		public static float deltaTime { get { return PlayerLoop.FRAME_SECONDS * timeScale; } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
 
 		internal static void Advance()
 		{
 			time += deltaTime;
 			realtimeSinceStartup += PlayerLoop.FRAME_SECONDS;
-			frameCount++;
 		}
 		internal static void Reset()
 		{
 			time = 0.0f;
 			timeScale = 1.0f;
 			realtimeSinceStartup = 0.0f;
-			frameCount = 0;
 		}
 	}
 
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
-	public enum KeyCode { None = 0, Escape = 27, Return = 13, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	/// <summary>Mouse and keys as fed by the host (the start): a pressed key lasts one frame.</summary>
 	public static class Input
