@@ -121,7 +121,6 @@ namespace UnityEngine
 
 		internal static void QueueDestroy(Object iObject, float iSeconds) { sDestroyQueue.Add((iObject, Time.time + iSeconds)); }
 		internal static void AddInvoke(MonoBehaviour iTarget, string iMethod, float iTime) { sInvokes.Add((iTarget, iMethod, iTime)); }
-		internal static void CancelInvokes(MonoBehaviour iTarget) { sInvokes.RemoveAll(i => i.target == iTarget); }
 		internal static void AddCoroutine(Coroutine iCoroutine) { sCoroutines.Add(iCoroutine); }
 
 		/// <summary>Runs a coroutine up to its next yield.</summary>
@@ -144,10 +143,20 @@ namespace UnityEngine
 
 		static bool Runs(Behaviour b) { return !b.mDestroyed && b.enabled && b.gameObject.active && !b.gameObject.mIsAsset && b.mAwoken; }
 
+		/// <summary>Start on the behaviours that have not had it, before their first physics step and Update.</summary>
+		static void StartNew()
+		{
+			foreach (Behaviour b in sBehaviours.ToArray())
+			{
+				if (Runs(b) && !b.mStarted) { b.mStarted = true; Call(b, "Start", null); }
+			}
+		}
+
 		/// <summary>One frame of 1/60 s.</summary>
 		public static void Frame()
 		{
 			Input.BeginFrame();
+			StartNew();
 			Physics.Step();
 			try
 			{
@@ -157,10 +166,7 @@ namespace UnityEngine
 			{
 				Report(e is TargetInvocationException t ? t.InnerException : e);
 			}
-			foreach (Behaviour b in sBehaviours.ToArray())
-			{
-				if (Runs(b) && !b.mStarted) { b.mStarted = true; Call(b, "Start", null); }
-			}
+			StartNew();
 			foreach (Behaviour b in sBehaviours.ToArray())
 			{
 				if (Runs(b) && b.mStarted) Call(b, "Update", null);
