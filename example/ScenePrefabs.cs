@@ -280,9 +280,9 @@ public static partial class SceneBuilder
 			AnimationClip aClip = new AnimationClip { length = 2.0f };
 			string[] aEvents = iName == "Opening"
 				? new[] { i == 1 ? "switchBGM" : "playBung", "playCutin" }
-				: new[] { "playBung", i == iPictures ? "showMessage" : "playCutin" };
+				: new[] { "playBung", i == iPictures ? "playCutin" : null };
 			aClip.AddEvent(new AnimationEvent { time = 0.5f, functionName = aEvents[0] });
-			aClip.AddEvent(new AnimationEvent { time = 1.5f, functionName = aEvents[1] });
+			if (aEvents[1] != null) aClip.AddEvent(new AnimationEvent { time = 1.5f, functionName = aEvents[1] });
 			aAnimation.AddClip(aClip, string.Format("{0}_{1:000}", iName, i));
 		}
 		GameObject[] aImages = Array(iPictures, i => Text(Obj(iName + "Picture_" + (i + 1), aEvent), "Caption", 0.0f, 0.0f, iName + " picture " + (i + 1)).transform.parent.gameObject);

@@ -90,10 +90,14 @@ public class EventTests
 		Host.Wait(3.0f);
 		Play.Tap("Next");
 		Assert.True(GameData.GetEndingAchieved());
-		Assert.Equal("Ending picture 1", Play.Text("Caption"));
-		Host.Wait(2.5f);
-		Assert.Equal("Congratulations!", Play.Text("Congratulations"));
-		WatchEvent("Ending(Clone)");
+		for (int i = 1; i <= 3; i++)
+		{
+			Assert.Equal("Ending picture " + i, Play.Text("Caption"));
+			Host.Wait(2.5f);
+			Assert.Equal(i == 3, Host.Texts().Any(t => t.text == "Congratulations!"));
+			Host.TapAt(10.0f, 790.0f);
+		}
+		Assert.Null(GameObject.Find("Ending(Clone)"));
 		Assert.True(Play.Opened("MainMenu", 2.0f));
 
 		Play.Tap("MainMenu/Back");
