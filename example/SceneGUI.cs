@@ -141,6 +141,7 @@ public static partial class SceneBuilder
 		aMenu.CharaObject = Obj("Chara", aWindow);
 		Clips(Obj("Model", aMenu.CharaObject), "OP_Diflu_SlideIn", 1.0f);
 		aMenu.LogoObject = Obj("Logo", aWindow);
+		aMenu.LogoObject.AddComponent<ResolutionAdjustment>();
 		Clips(Obj("Model", aMenu.LogoObject), "OP_Logo_In", 1.0f);
 		aMenu.BoardObject = Obj("Board", aWindow);
 		Clips(Obj("Model", aMenu.BoardObject), "OP_Board_Down", 1.0f);
