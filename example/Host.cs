@@ -63,8 +63,14 @@ public static class Host
 		return aWindow == null || aWindow.IsOpen();
 	}
 
-	/// <summary>The buttons a person can tap now.</summary>
+	/// <summary>The buttons a person can tap now: a finger at their screen point touches them, not what lies on top.</summary>
 	public static List<UIButton> Buttons()
+	{
+		return ShownButtons().Where(IsReached).ToList();
+	}
+
+	/// <summary>The buttons of the open windows, the HUD and the dialogs, reached or covered.</summary>
+	static List<UIButton> ShownButtons()
 	{
 		return PlayerLoop.SceneObjects.Select(o => o.GetComponent<UIButton>())
 			.Where(b => b != null && b.scriptWithMethodToInvoke != null && IsOnScreen(b.gameObject) && b.controlIsEnabled && !b.IsHidden() && IsInPlay(b.transform)
@@ -72,14 +78,27 @@ public static class Host
 			.ToList();
 	}
 
-	/// <summary>A button by its name, or by the end of its path when several share the name.</summary>
+	/// <summary>A button by its name, or by the end of its path when several share the name; an error when it is covered.</summary>
 	public static UIButton FindButton(string iName, out string oError)
 	{
-		List<UIButton> aFound = Buttons().Where(b => ("/" + Path(b.transform)).EndsWith("/" + iName)).ToList();
+		List<UIButton> aShown = ShownButtons().Where(b => ("/" + Path(b.transform)).EndsWith("/" + iName)).ToList();
+		List<UIButton> aFound = aShown.Where(IsReached).ToList();
 		oError = aFound.Count == 1 ? null
-			: aFound.Count == 0 ? "no button " + iName + " on the screen"
-			: "several buttons " + iName + ": " + string.Join(", ", aFound.Select(b => Path(b.transform)));
+			: aFound.Count > 1 ? "several buttons " + iName + ": " + string.Join(", ", aFound.Select(b => Path(b.transform)))
+			: aShown.Count > 0 ? iName + " is covered by " + (Touched(aShown[0]) is Collider aTop ? Path(aTop.transform) : "nothing")
+			: "no button " + iName + " on the screen";
 		return aFound.Count == 1 ? aFound[0] : null;
+	}
+
+	/// <summary>What a finger at the button's screen point touches: EZ GUI's hit test, nearest collider first.</summary>
+	static Collider Touched(UIButton iButton)
+	{
+		return UIManager.instance.Raycast(ScreenPoint(iButton.gameObject));
+	}
+
+	static bool IsReached(UIButton iButton)
+	{
+		return iButton.collider != null && Touched(iButton) == iButton.collider;
 	}
 
 	public static Vector3 ScreenPoint(GameObject iObject)
@@ -130,7 +149,6 @@ public static class Host
 		string aError;
 		UIButton aButton = FindButton(iName, out aError);
 		if (aButton == null) return aError;
-		UIManager.ForcePressTarget(aButton);
 		Vector3 aPoint = ScreenPoint(aButton.gameObject);
 		Press(aPoint.x, aPoint.y);
 		return null;

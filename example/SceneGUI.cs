@@ -18,8 +18,8 @@ public static partial class SceneBuilder
 		aManager.BasedResolution = new Vector2(Screen.width, Screen.height);
 		aManager.UILocalizedMaterial = new Material();
 
-		// battle HUD
-		GameObject aMain = Obj("MainGroup", aRoot);
+		// battle HUD (behind the menus)
+		GameObject aMain = Obj("MainGroup", aRoot, 0.0f, 0.0f, 10.0f);
 		aManager.MainGroup = aMain;
 		aManager.Main_StageLabel = Text(aMain, "StageLabel", -200.0f, 370.0f);
 		aManager.Main_StageValue = Text(aMain, "StageValue", -150.0f, 370.0f);
@@ -66,6 +66,13 @@ public static partial class SceneBuilder
 		Win(aFront);
 		Lose(aFront);
 
+		// every menu fills the screen: a backdrop behind its controls takes the finger from what lies under it
+		foreach (Menu aMenu in aRoot.GetComponentsInChildren<Menu>())
+		{
+			GameObject aBackdrop = Obj("Backdrop", aMenu.gameObject, 0.0f, -aMenu.transform.localPosition.y, 2.0f);
+			aBackdrop.AddComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 1.0f);
+		}
+
 		ComboNumber aCombo = Obj("ComboNumber", aRoot, 150.0f, 250.0f).AddComponent<ComboNumber>();
 		Clips(aCombo.gameObject, "Combo_FadeIn", 0.3f);
 		aCombo.NumberLabel = Text(aCombo.gameObject, "Number").gameObject;
@@ -104,7 +111,7 @@ public static partial class SceneBuilder
 	{
 		GameObject aSelector = Obj("SubWeaponSelector", iMain, 0.0f, -300.0f);
 		SubWeaponSelector aComponent = aSelector.AddComponent<SubWeaponSelector>();
-		GameObject aReady = Obj("SubWeaponReadyEffect", (Transform)null, 0.0f, 0.0f, -10.0f);
+		GameObject aReady = Obj("SubWeaponReadyEffect", (Transform)null, 0.0f, 0.0f, 5.0f);	// over the HUD, under the menus
 		Clips(aReady, "SubWeaponReadyUI", 1.0f);
 		Prefab(null, aReady);
 		aComponent.SubWeaponControllers = Array(3, i =>

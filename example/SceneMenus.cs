@@ -160,7 +160,7 @@ public static partial class SceneBuilder
 
 	static void Shop(GameObject iRoot)
 	{
-		Menu_Shop aMenu = Menu<Menu_Shop>(iRoot, "ShopWindow", false, false);
+		Menu_Shop aMenu = Menu<Menu_Shop>(iRoot, "ShopWindow", true, false);
 		GameObject aWindow = aMenu.gameObject;
 		aMenu.DailyPresentButton = Button(aWindow, "DailyGetButton", 0.0f, 250.0f, 200.0f, 60.0f).GetComponent<UIButton>();
 		aMenu.DailyPresentButtonDisable = Button(aWindow, "DailyGetButtonDisable", 0.0f, 250.0f, 200.0f, 60.0f).GetComponent<UIButton>();
@@ -174,7 +174,7 @@ public static partial class SceneBuilder
 
 	static void Option(GameObject iLayer)
 	{
-		Menu_Option aMenu = Menu<Menu_Option>(iLayer, "OptionWindow", false, true);
+		Menu_Option aMenu = Menu<Menu_Option>(iLayer, "OptionWindow", true, true);
 		GameObject aWindow = aMenu.gameObject;
 		aMenu.ButtonBGM = Button(aWindow, "BGM", 60.0f, 150.0f);
 		aMenu.BGMText = Text(aWindow, "BGMText", -60.0f, 150.0f);
@@ -190,7 +190,7 @@ public static partial class SceneBuilder
 
 	static void Help(GameObject iLayer)
 	{
-		Menu_Help aMenu = Menu<Menu_Help>(iLayer, "HelpWindow", false, true);
+		Menu_Help aMenu = Menu<Menu_Help>(iLayer, "HelpWindow", true, true);
 		GameObject aWindow = aMenu.gameObject;
 		aMenu.HelpScrollList = Obj("HelpList", aWindow).AddComponent<UIScrollList>();
 		aMenu.HelpMaterial = new Material();

@@ -113,6 +113,7 @@ public class BattleTests
 		Assert.True(Play.Until(() => EnemyPool.GetCount() > 0, 10.0f));
 		Player.SetHP(0);
 		Assert.True(Play.Opened("Lose", 5.0f));
+		Assert.NotNull(Host.Tap("Pause"));
 		Assert.Equal(GameOverMessages.GetGameOverMessage(5).Length > 0, Play.Text("GameOverMessageText").Length > 0);
 		Assert.Equal("Stones earned", Play.Text("GetStone"));
 		Play.Tap("Lose/Back");
@@ -130,6 +131,7 @@ public class BattleTests
 		Play.Tap("Pause");
 		Assert.True(Play.IsOpen("Pause"));
 		Assert.True(GameManager.IsPause());
+		Assert.NotNull(Host.Press("SubWeaponIcon_101b(Clone)"));
 		Vector3 aPosition = Enemies()[0].transform.position;
 		Host.Wait(2.0f);
 		Assert.Equal(aPosition, Enemies()[0].transform.position);
@@ -157,7 +159,7 @@ public class BattleTests
 		SubWeaponController aController = EL_Singleton<GUIManager>.GetInstance().SubWeaponController_000.GetComponent<SubWeaponController>();
 		Assert.Equal(101, aController.GetSubWeapon().ID);
 		Assert.True(Play.Until(() => aController.IsUsable() && Enemies().Length > 0, 20.0f));
-		Assert.Null(Host.Press("SubWeaponController_000"));
+		Assert.Null(Host.Press("SubWeaponIcon_101b(Clone)"));
 		Assert.NotNull(GameObject.Find("SubWeaponMarker(Clone)"));
 		Host.Move(240.0f, 430.0f);
 		Host.Release();

@@ -72,7 +72,7 @@ public class StatusTests
 		Play.StatusScreen(5, 0);
 		Weapons.GetWeapon(2).IsUnlocked = true;
 		Play.Tap("SelectWeapon");
-		Play.Tap("WeaponIcon_003b(Clone)");
+		Play.Tap("Weapon_3/Lock");
 		Assert.Equal("Clear stage 10 to unlock.", Play.Text("SelectWeapon/Description"));
 		Assert.Equal(1, Player.GetWeaponID());
 		Play.Tap("WeaponIcon_002b(Clone)");
@@ -92,7 +92,7 @@ public class StatusTests
 		SubWeapons.GetSubWeapon(102).IsPurchased = true;
 		SubWeapons.GetSubWeapon(201).IsPurchased = true;
 		Play.Tap("SelectSubWeapon");
-		Play.Tap("SubWeapon_3");
+		Play.Tap("SubWeaponIcon_301b(Clone)");
 		Assert.NotEmpty(Play.Text("SelectSubWeapon/Description"));
 
 		Host.Drag("SubWeapon_2/SubWeaponUI/Icon/SubWeaponIcon_201b(Clone)", "Slot_2");
@@ -110,6 +110,7 @@ public class StatusTests
 		Play.Fresh();
 		Play.StatusScreen(5, 300);
 		Play.Tap("Skill_1");
+		Assert.NotNull(Host.Tap("Skill_2"));
 		Play.Tap("Upgrade");
 		Assert.Equal(2, Player.GetSkillLevel(1));
 		Assert.Equal(0, GameData.GetPoint());

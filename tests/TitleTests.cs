@@ -44,6 +44,17 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void AnOpenWindowTakesTheFingerFromTheTitleUnderIt()
+	{
+		Play.Fresh();
+		Play.Tap("Help");
+		Assert.NotNull(Host.Tap("GameStart"));
+		Host.TapAt(240.0f, 350.0f);
+		Assert.False(Play.IsOpen("SelectData"));
+		Assert.DoesNotContain(Host.Buttons(), b => b.name == "GameStart");
+	}
+
+	[Fact]
 	public void HelpListsItsSixPages()
 	{
 		Play.Fresh();

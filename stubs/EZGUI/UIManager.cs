@@ -10,15 +10,7 @@ public class UIManager : MonoBehaviour
 	public Camera rayCamera;
 	public int rayMask = -1;
 
-	static UIButton sForcedTarget;
-
 	UIButton mPressed;	// control pressed at the start of the current gesture
-
-	/// <summary>Host only (not EZ GUI): the next press goes to this control wherever the pointer is.</summary>
-	public static void ForcePressTarget(UIButton button)
-	{
-		sForcedTarget = button;
-	}
 
 	void Awake()
 	{
@@ -35,17 +27,8 @@ public class UIManager : MonoBehaviour
 	{
 		if (Input.GetMouseButtonDown(0))
 		{
-			UIButton target;
-			if (!ReferenceEquals(sForcedTarget, null))
-			{
-				target = sForcedTarget;
-				sForcedTarget = null;
-			}
-			else
-			{
-				target = RaycastControl();
-			}
-
+			Collider hit = Raycast(Input.mousePosition);
+			UIButton target = hit != null ? hit.GetComponent<UIButton>() : null;
 			mPressed = IsPressable(target) ? target : null;
 			if (mPressed != null) mPressed.OnInput(POINTER_INFO.INPUT_EVENT.PRESS);
 		}
@@ -60,13 +43,15 @@ public class UIManager : MonoBehaviour
 		}
 	}
 
-	UIButton RaycastControl()
+	/// <summary>What a finger at that screen point touches: the nearest collider on the UI layers (null when none).
+	/// A collider without a control (a window's backdrop) takes the finger too.</summary>
+	public Collider Raycast(Vector3 screenPoint)
 	{
 		if (rayCamera == null) return null;
-		Ray ray = rayCamera.ScreenPointToRay(Input.mousePosition);
+		Ray ray = rayCamera.ScreenPointToRay(screenPoint);
 		RaycastHit hit;
 		if (!Physics.Raycast(ray, out hit, Mathf.Infinity, rayMask)) return null;
-		return hit.collider.GetComponent<UIButton>();
+		return hit.collider;
 	}
 
 	static bool IsPressable(UIButton button)
