@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
@@ -170,11 +171,13 @@ public static class Host
 	public static void Suspend() { PlayerLoop.SendToAll("OnApplicationPause", true); }
 	public static void Resume() { PlayerLoop.SendToAll("OnApplicationPause", false); PlayerLoop.Frame(); }
 
-	/// <summary>Taps a label of the immediate-mode GUI (the viewer camera's buttons).</summary>
-	public static void TapLabel(string iLabel)
+	/// <summary>Taps a label of the immediate-mode GUI (the viewer camera's buttons); returns an error text, or null.</summary>
+	public static string TapLabel(string iLabel)
 	{
+		if (!GUI.Labels.Contains(iLabel)) return "no label " + iLabel + " on the screen";
 		GUI.TappedLabel = iLabel;
 		PlayerLoop.Frame();
+		return null;
 	}
 
 	/// <summary>The open menus.</summary>
@@ -183,13 +186,13 @@ public static class Host
 		return PlayerLoop.SceneObjects.Select(o => o.GetComponent<Menu>()).Where(m => m != null && m.IsOpen()).ToList();
 	}
 
-	/// <summary>The shown texts, by window ("" outside the windows).</summary>
+	/// <summary>The shown texts, by window ("" outside the windows), without EZ GUI's colour markup.</summary>
 	public static List<(string window, string name, string text)> Texts()
 	{
 		List<SpriteText> aTexts = PlayerLoop.SceneObjects.Select(o => o.GetComponent<SpriteText>())
 			.Where(t => t != null && IsOnScreen(t.gameObject) && !t.IsHidden() && !string.IsNullOrEmpty(t.Text) && IsInPlay(t.transform))
 			.ToList();
-		return aTexts.Select(t => (WindowOf(t.gameObject)?.name ?? "", Unique(t.transform, aTexts.Select(o => o.transform)), t.Text)).ToList();
+		return aTexts.Select(t => (WindowOf(t.gameObject)?.name ?? "", Unique(t.transform, aTexts.Select(o => o.transform)), Regex.Replace(t.Text, @"RGBA\([^)]*\)", ""))).ToList();
 	}
 
 	/// <summary>The shortest end of the path that no other of the objects shares.</summary>
@@ -236,9 +239,10 @@ public static class Host
 		UIScrollList aHelp = PlayerLoop.SceneObjects.Select(o => o.GetComponent<UIScrollList>()).FirstOrDefault(l => l != null && IsOnScreen(l.gameObject));
 		if (aHelp != null) aOut.AppendFormat("  list: {0}\n", string.Join(", ", Enumerable.Range(0, aHelp.Count).Select(i => aHelp.GetItem(i).name)));
 		if (GUI.Labels.Count > 0) aOut.AppendFormat("  gui: {0}  camera at {1}\n", string.Join(", ", GUI.Labels.Distinct()), Camera.main.transform.position);
-		aOut.AppendFormat("stage {0}  stones {1}  HP {2}/{3}  enemies {4}  {5}{6}BGM {7}\n",
+		aOut.AppendFormat("stage {0}  stones {1}  HP {2}/{3}  weapon {8}  sub weapons {9}  enemies {4}  {5}{6}BGM {7}\n",
 			GameData.GetStage(), GameData.GetPoint(), Player.GetHP(), Player.GetMaxHP(), EnemyPool.GetCount(),
-			GameManager.IsStage() ? "in battle  " : "", GameManager.IsPause() ? "paused  " : "", SoundPool.GetCurrentBGMID());
+			GameManager.IsStage() ? "in battle  " : "", GameManager.IsPause() ? "paused  " : "", SoundPool.GetCurrentBGMID(),
+			Player.GetWeaponID(), string.Join(" ", Enumerable.Range(0, 3).Select(Player.GetSubWeaponID)));
 		return aOut.ToString();
 	}
 }

@@ -46,7 +46,7 @@ public static class Program
 				case "back": Host.Back(); break;
 				case "suspend": Host.Suspend(); break;
 				case "resume": Host.Resume(); break;
-				case "gui": Host.TapLabel(aArgument); break;
+				case "gui": aError = Host.TapLabel(aArgument); break;
 				case "wait": Host.Wait(aNumbers.Length > 0 ? aNumbers[0] : 1.0f); break;
 				case "restart": Host.Restart(); break;
 				case "screen": break;

@@ -180,6 +180,7 @@ public class EventTests
 		Host.Release();
 		Assert.NotEqual(aRotation, aCamera.rotation);
 
+		Assert.NotNull(Host.TapLabel("Rotation"));
 		Host.TapLabel("Initialize");
 		Assert.Equal(aStart.magnitude, aCamera.position.magnitude, 3);
 		Assert.Equal(0.0f, aCamera.position.x, 3);

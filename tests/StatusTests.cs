@@ -77,6 +77,7 @@ public class StatusTests
 		Assert.Equal(1, Player.GetWeaponID());
 		Play.Tap("WeaponIcon_002b(Clone)");
 		Assert.Equal(2, Player.GetWeaponID());
+		Assert.Contains("weapon 2  sub weapons 101 0 0", Host.Screen());
 		Menu_SelectWeapon aMenu = GUIManager.GetMenu("SelectWeapon").GetComponent<Menu_SelectWeapon>();
 		Assert.Equal(aMenu.Weapons[1].transform, aMenu.Equiping.parent);
 		Play.Tap("SelectWeapon/Close");
@@ -148,6 +149,7 @@ public class StatusTests
 		Play.Tap("UpgradeSubWeapon/Close");
 
 		Play.Tap("SubWeaponIcon_201b(Clone)");
+		Assert.Equal("Net can be bought now.", Play.Text("UpgradeSubWeapon/Message"));
 		Play.Tap("Upgrade");
 		Assert.Equal(new[] { 1, 2, 0 }, Slots());
 		Player.SetSubWeaponTypeID(2, 2);
