@@ -72,11 +72,12 @@ public class StatusTests
 		Play.StatusScreen(5, 0);
 		Weapons.GetWeapon(2).IsUnlocked = true;
 		Play.Tap("SelectWeapon");
-		Play.Tap("WeaponIcon_003b(Clone)");
+		Play.Tap("Weapon_3/Lock");
 		Assert.Equal("Clear stage 10 to unlock.", Play.Text("SelectWeapon/Description"));
 		Assert.Equal(1, Player.GetWeaponID());
 		Play.Tap("WeaponIcon_002b(Clone)");
 		Assert.Equal(2, Player.GetWeaponID());
+		Assert.Contains("weapon 2  sub weapons 101 0 0", Host.Screen());
 		Menu_SelectWeapon aMenu = GUIManager.GetMenu("SelectWeapon").GetComponent<Menu_SelectWeapon>();
 		Assert.Equal(aMenu.Weapons[1].transform, aMenu.Equiping.parent);
 		Play.Tap("SelectWeapon/Close");
@@ -93,7 +94,7 @@ public class StatusTests
 		SubWeapons.GetSubWeapon(201).IsPurchased = true;
 		SubWeapons.GetSubWeapon(301).IsPurchased = true;
 		Play.Tap("SelectSubWeapon");
-		Play.Tap("SubWeapon_3");
+		Play.Tap("SubWeaponIcon_301b(Clone)");
 		Assert.NotEmpty(Play.Text("SelectSubWeapon/Description"));
 
 		Host.Drag("SubWeapon_2/SubWeaponUI/Icon/SubWeaponIcon_201b(Clone)", "Slot_2");
@@ -115,6 +116,7 @@ public class StatusTests
 		Play.Fresh();
 		Play.StatusScreen(5, 300);
 		Play.Tap("Skill_1");
+		Assert.NotNull(Host.Tap("Skill_2"));
 		Play.Tap("Upgrade");
 		Assert.Equal(2, Player.GetSkillLevel(1));
 		Assert.Equal(0, GameData.GetPoint());
@@ -152,6 +154,7 @@ public class StatusTests
 		Play.Tap("UpgradeSubWeapon/Close");
 
 		Play.Tap("SubWeaponIcon_201b(Clone)");
+		Assert.Equal("Net can be bought now.", Play.Text("UpgradeSubWeapon/Message"));
 		Play.Tap("Upgrade");
 		Assert.Equal(new[] { 1, 2, 0 }, Slots());
 		Player.SetSubWeaponTypeID(2, 2);
