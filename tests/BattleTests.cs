@@ -195,16 +195,13 @@ public class BattleTests
 	{
 		Play.Fresh();
 		Host.Boot(true);
-		GameData.New(0);
-		GameData.Load(0);
-		GameData.SetStage(300);
-		foreach (Skill aSkill in Skills.GetSkills()) Player.SetSkillLevel(aSkill.ID, aSkill.Levels.Length);
-		foreach (Weapon aWeapon in Weapons.GetWeapons()) aWeapon.IsUnlocked = true;
-		foreach (SubWeapon aSubWeapon in SubWeapons.GetSubWeapons()) aSubWeapon.IsPurchased = true;
-		for (int i = 0; i < 3; i++) Player.SetSubWeaponTypeID(i, i + 3);
-		GameData.Save(false);
-		Play.Tap("GameStart");
-		Play.Tap("Data_0/SaveDataUI");
+		Play.LoadSlot(300, 0, () =>
+		{
+			foreach (Skill aSkill in Skills.GetSkills()) Player.SetSkillLevel(aSkill.ID, aSkill.Levels.Length);
+			foreach (Weapon aWeapon in Weapons.GetWeapons()) aWeapon.IsUnlocked = true;
+			foreach (SubWeapon aSubWeapon in SubWeapons.GetSubWeapons()) aSubWeapon.IsPurchased = true;
+			for (int i = 0; i < 3; i++) Player.SetSubWeaponTypeID(i, i + 3);
+		});
 		Assert.True(Play.Until(() => Play.IsOpen("Win"), 200.0f));
 		Assert.Equal(6, Player.GetWeaponID());
 		Assert.Equal(0, GameData.GetRetry());

@@ -151,14 +151,7 @@ public class EventTests
 		File.Delete(Property.logfile);
 		Play.Fresh();
 		Host.Boot(true);
-		GameData.New(0);
-		GameData.Load(0);
-		GameData.SetStage(1);
-		Weapons.GetWeapon(2).IsUnlocked = true;
-		Weapons.GetWeapon(3).IsUnlocked = true;
-		GameData.Save(false);
-		Play.Tap("GameStart");
-		Play.Tap("Data_0/SaveDataUI");
+		Play.LoadSlot(1, 0, () => Weapons.GetWeapon(2).IsUnlocked = Weapons.GetWeapon(3).IsUnlocked = true);
 		Assert.True(Play.Until(() => GameManager.IsStage(), 10.0f));
 		Assert.Equal(3, Player.GetWeaponID());
 		Assert.True(Play.Until(() => GameData.GetStage() == 3, 180.0f));

@@ -45,8 +45,8 @@ static class Play
 		Assert.True(IsOpen("MainMenu"));
 	}
 
-	/// <summary>Makes save slot 0 at that stage with those stones and loads it from the title.</summary>
-	public static void LoadSlot(int iStage, int iStones)
+	/// <summary>Makes save slot 0 at that stage with those stones (and what the setup adds) and loads it from the title.</summary>
+	public static void LoadSlot(int iStage, int iStones, System.Action iSetup = null)
 	{
 		GameData.New(0);
 		GameData.Load(0);
@@ -54,6 +54,7 @@ static class Play
 		GameData.SetPoint(iStones);
 		EL_Singleton<SubWeapons>.GetInstance().SubWeaponList[0].IsPurchased = true;
 		Player.SetSubWeaponTypeID(0, 1);
+		iSetup?.Invoke();
 		GameData.Save(false);
 		Tap("GameStart");
 		Tap("Data_0/SaveDataUI");

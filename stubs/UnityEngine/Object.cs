@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return mName; } set { mName = value; } }
 
-
 		public override string ToString() { return name; }
 		public override bool Equals(object o) { return this == (o as Object); }
 		public override int GetHashCode() { return mID; }

@@ -20,14 +20,8 @@ namespace UnityEngine
 		/// <summary>Host: registers a prefab under a path and takes it out of the scene.</summary>
 		public static GameObject Add(string iPath, GameObject iPrefab)
 		{
-			MarkAsset(iPrefab);
-			if (iPath != null) sPrefabs[iPath] = iPrefab;
-			return iPrefab;
-		}
-		/// <summary>Host: a prefab referenced only by inspector fields.</summary>
-		static GameObject MarkAsset(GameObject iPrefab)
-		{
 			PlayerLoop.MarkAssetTree(iPrefab);
+			if (iPath != null) sPrefabs[iPath] = iPrefab;
 			return iPrefab;
 		}
 		internal static void Clear() { sPrefabs.Clear(); }

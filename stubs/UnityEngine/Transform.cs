@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-
 	/// <summary>Position, rotation and scale in a hierarchy; setting the parent keeps the world placement.</summary>
 	public sealed class Transform : Component, IEnumerable
 	{
