@@ -38,7 +38,7 @@ public static partial class SceneBuilder
 		aStartStage.gameObject.AddComponent<EL_FrameAnimation>();
 		Numbers(aStartStage, true);
 		aManager.StartStageUI = aStartStage;
-		aManager.RewardWeapon = Obj("RewardWeapon", aRoot, 0.0f, 200.0f);
+		aManager.RewardWeapon = Obj("RewardWeapon", aRoot, 0.0f, 200.0f, 10.0f);
 		aManager.Warning = Obj("Warning", aRoot);
 		Clips(aManager.Warning, "WarningUI", 2.0f);
 		Text(aManager.Warning, "Text", 0.0f, 0.0f, "WARNING");
@@ -66,8 +66,9 @@ public static partial class SceneBuilder
 		Win(aFront);
 		Lose(aFront);
 
-		// every menu fills the screen: a backdrop behind its controls takes the finger from what lies under it
-		foreach (Menu aMenu in aRoot.GetComponentsInChildren<Menu>())
+		// every menu fills the screen: a backdrop behind its controls takes the finger from what lies under it;
+		// the status screen's sub windows are panels over part of it, its buttons in reach beside them
+		foreach (Menu aMenu in aRoot.GetComponentsInChildren<Menu>().Where(m => m.transform.parent != aLayer300.transform))
 		{
 			GameObject aBackdrop = Obj("Backdrop", aMenu.gameObject, 0.0f, -aMenu.transform.localPosition.y, 2.0f);
 			aBackdrop.AddComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 1.0f);

@@ -226,13 +226,19 @@ public class BattleTests
 		int aWeapon = ((GameObject)Resources.Load(string.Format("Stages/Stage_{0:000}", aStage))).GetComponent<Stage>().UnlockWeaponID;
 		GameData.SetStage(aStage);
 		Play.Tap("MainMenu/Start");
+		Play.Until(() => false, 5.0f);
+		Assert.True(Host.IsShown(EL_Singleton<GUIManager>.GetInstance().RewardWeapon));
 		GameManager.ToWin();
 		Assert.True(Weapons.GetWeapon(aWeapon).IsUnlocked);
 		Assert.True(Host.IsShown(EL_Singleton<GUIManager>.GetInstance().NewWeapon));
 		Play.Until(() => false, 3.0f);
+		Player.SetSubWeaponTypeID(0, 0);
+		Player.SetSubWeaponTypeID(1, 1);
 		Play.Tap("Next");
 		Assert.True(GameManager.GetNewWeaponFlag());
 		Assert.True(Host.IsShown(GUIManager.GetMenu("MainMenu").GetComponent<Menu_MainMenu>().NewWeaponFrame));
 		Assert.Equal(1, AndroidJavaClass.Calls.Count(c => c == "AppHelper.goReview"));
+		Play.Tap("SubWeaponIcon_1/SelectSubWeapon");
+		Assert.True(Play.IsOpen("SelectSubWeapon"));
 	}
 }

@@ -80,8 +80,8 @@ public class StatusTests
 		Assert.Contains("weapon 2  sub weapons 101 0 0", Host.Screen());
 		Menu_SelectWeapon aMenu = GUIManager.GetMenu("SelectWeapon").GetComponent<Menu_SelectWeapon>();
 		Assert.Equal(aMenu.Weapons[1].transform, aMenu.Equiping.parent);
-		Play.Tap("SelectWeapon/Close");
 		Play.Tap("MainMenu/Start");
+		Assert.False(Play.IsOpen("SelectWeapon"));
 		Assert.Equal(2, GameData.GetWeaponID(0));
 	}
 
@@ -116,7 +116,9 @@ public class StatusTests
 		Play.Fresh();
 		Play.StatusScreen(5, 300);
 		Play.Tap("Skill_1");
-		Assert.NotNull(Host.Tap("Skill_2"));
+		Play.Tap("Skill_2");
+		Assert.StartsWith("Agility", Play.Text("UpgradeSkill/Description"));
+		Play.Tap("Skill_1");
 		Play.Tap("Upgrade");
 		Assert.Equal(2, Player.GetSkillLevel(1));
 		Assert.Equal(0, GameData.GetPoint());
@@ -124,12 +126,15 @@ public class StatusTests
 		Assert.DoesNotContain(Host.Buttons(), b => b.name == "Upgrade");
 		Assert.True(Host.IsShown(GUIManager.GetMenu("UpgradeSkill").GetComponent<Menu_UpgradeSkill>().UpgradeDisable));
 		Assert.True(GUIManager.GetMenu("MainMenu").GetComponent<Menu_MainMenu>().Shop.animation.IsPlaying("ShopButton_Blink"));
+		Play.Tap("Buy");
+		Assert.True(Play.IsOpen("ShopWindow"));
+		Assert.False(Play.IsOpen("UpgradeSkill"));
+		Play.Tap("ShopWindow/Back");
 
 		Player.SetSkillLevel(1, Skills.GetSkill(1).Levels.Length);
 		Player.SetSkillLevel(1, Skills.GetSkill(1).Levels.Length + 1);
 		Player.SetSkillLevel(1, 0);
 		Assert.Equal(Skills.GetSkill(1).Levels.Length, Player.GetSkillLevel(1));
-		Play.Tap("UpgradeSkill/Close");
 		Play.Tap("Skill_1");
 		Assert.True(Host.IsShown(GUIManager.GetMenu("UpgradeSkill").GetComponent<Menu_UpgradeSkill>().UpgradeMax));
 	}
@@ -166,5 +171,8 @@ public class StatusTests
 		}
 		Assert.True(Host.IsShown(GUIManager.GetMenu("UpgradeSubWeapon").GetComponent<Menu_UpgradeSubWeapon>().UpgradeMax));
 		Assert.Equal("MAX", Play.Text("SubWeaponType_2/Value"));
+		Play.Tap("MainMenu/Start");
+		Assert.True(GameManager.IsStage());
+		Assert.False(Play.IsOpen("UpgradeSubWeapon"));
 	}
 }

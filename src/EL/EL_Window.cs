@@ -42,10 +42,11 @@ public class EL_Window : MonoBehaviour
 		}
 	}
 
-	//!< 開いた側へ戻る形で閉じる
-	public virtual void Close( bool iIsAnimation )
+	//!< 閉じる（通知先を指定）。派生クラスの閉じる処理（Close( bool )）を通る
+	public virtual void Close( GameObject iResumeObject, bool iIsAnimation )
 	{
-		Close( mResumeObject, iIsAnimation );
+		mResumeObject = iResumeObject;
+		Close( iIsAnimation );
 	}
 
 	//!< アニメーション付きで閉じる
@@ -54,10 +55,9 @@ public class EL_Window : MonoBehaviour
 		Close( true );
 	}
 
-	//!< 閉じる（通知先を指定）
-	public virtual void Close( GameObject iResumeObject, bool iIsAnimation )
+	//!< 開いた側へ戻る形で閉じる
+	public virtual void Close( bool iIsAnimation )
 	{
-		mResumeObject = iResumeObject;
 		mIsOpening = false;
 
 		CallbackMessage( "OnClose" );
