@@ -118,7 +118,7 @@ public static partial class SceneBuilder
 	{
 		oMenu = Menu<T>(iLayer, iName, true, true, "SubMenu_Highlight", 0.5f);
 		GameObject aWindow = oMenu.gameObject;
-		aWindow.transform.localPosition = new Vector3(0.0f, -100.0f, 0.0f);
+		aWindow.transform.localPosition = new Vector3(0.0f, -100.0f, -1.0f);	// over a select window that is open beside it
 		Button(aWindow, "Close", 180.0f, 120.0f);
 		GameObject aPoint = Obj("Point", aWindow, 0.0f, 0.0f);
 		GameObject aUpgrade = Button(aWindow, "Upgrade", 0.0f, -80.0f, 160.0f, 50.0f);
