@@ -41,7 +41,10 @@ public static class Program
 					if (aNumbers.Length == 2 && !float.IsNaN(aNumbers[0])) Host.Press(aNumbers[0], aNumbers[1]);
 					else aError = Host.Press(aArgument);
 					break;
-				case "move": Host.Move(aNumbers[0], aNumbers[1]); break;
+				case "move":
+					if (aNumbers.Length == 2 && !float.IsNaN(aNumbers[0])) Host.Move(aNumbers[0], aNumbers[1]);
+					else aError = "move X Y";
+					break;
 				case "release": Host.Release(); break;
 				case "back": Host.Back(); break;
 				case "suspend": Host.Suspend(); break;

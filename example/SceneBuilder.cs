@@ -80,10 +80,17 @@ public static partial class SceneBuilder
 		}
 		for (int i = 0; i < iNamesAndLengths.Length; i += 2)
 		{
-			AnimationClip aClip = new AnimationClip { length = Convert.ToSingle(iNamesAndLengths[i + 1]) };
-			aAnimation.AddClip(aClip, (string)iNamesAndLengths[i]);
+			aAnimation.AddClip(Clip(Convert.ToSingle(iNamesAndLengths[i + 1])), (string)iNamesAndLengths[i]);
 		}
 		return aAnimation;
+	}
+
+	/// <summary>A blank clip of that length: a flat curve on the scale gives Unity its length and moves nothing.</summary>
+	static AnimationClip Clip(float iLength)
+	{
+		AnimationClip aClip = new AnimationClip();
+		aClip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0.0f, 1.0f, iLength, 1.0f));
+		return aClip;
 	}
 
 	static SpriteText Text(GameObject iParent, string iName, float iX = 0.0f, float iY = 0.0f, string iText = "")

@@ -16,7 +16,7 @@ public static partial class SceneBuilder
 		GUIManager aManager = aRoot.AddComponent<GUIManager>();
 		aRoot.AddComponent<EZGUI_Controller>();
 		aManager.BasedResolution = new Vector2(Screen.width, Screen.height);
-		aManager.UILocalizedMaterial = new Material();
+		aManager.UILocalizedMaterial = new Material(Shader.Find("Transparent/Diffuse"));
 
 		// battle HUD (behind the menus)
 		GameObject aMain = Obj("MainGroup", aRoot, 0.0f, 0.0f, 10.0f);
@@ -154,7 +154,7 @@ public static partial class SceneBuilder
 		aMenu.BoardObject = Obj("Board", aWindow);
 		Clips(Obj("Model", aMenu.BoardObject), "OP_Board_Down", 1.0f);
 		aMenu.MoreGamesObject = Button(aWindow, "MoreGames", 150.0f, -300.0f);
-		aMenu.TitleMaterial = new Material();
+		aMenu.TitleMaterial = new Material(Shader.Find("Transparent/Diffuse"));
 		Button(aWindow, "GameStart", 0.0f, -50.0f, 200.0f, 60.0f);
 		Button(aWindow, "Option", -100.0f, -150.0f);
 		Button(aWindow, "Help", 100.0f, -150.0f);

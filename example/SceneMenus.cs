@@ -20,7 +20,7 @@ public static partial class SceneBuilder
 		aMenu.NewWeaponFrame = Button(aWindow, "GetNewWeapon", -150.0f, 240.0f, 70.0f, 70.0f);
 		aMenu.NewWeaponFrame.transform.localPosition = new Vector3(-150.0f, 240.0f, 1.0f);
 		Clips(aMenu.NewWeaponFrame, "NewWeaponFrame_Blink", 1.0f);
-		aMenu.NewWeaponFrame.AddComponent<Renderer>();
+		aMenu.NewWeaponFrame.AddComponent<MeshRenderer>();
 
 		aMenu.ParameterLabel = Text(aWindow, "ParameterLabel", -150.0f, 170.0f);
 		aMenu.ParamAttack = Text(aWindow, "ParamAttack", -150.0f, 130.0f);
@@ -63,7 +63,7 @@ public static partial class SceneBuilder
 		sShop = Button(aWindow, "Buy", 180.0f, 300.0f);
 		aMenu.Shop = sShop;
 		Clips(sShop, "ShopButton_Blink", 1.0f);
-		sShop.AddComponent<Renderer>();
+		sShop.AddComponent<MeshRenderer>();
 		sStartButton = Button(aWindow, "Start", 120.0f, -320.0f, 160.0f, 60.0f);
 		Button(aWindow, "Back", -160.0f, -320.0f);
 	}
@@ -193,8 +193,8 @@ public static partial class SceneBuilder
 		Menu_Help aMenu = Menu<Menu_Help>(iLayer, "HelpWindow", true, true);
 		GameObject aWindow = aMenu.gameObject;
 		aMenu.HelpScrollList = Obj("HelpList", aWindow).AddComponent<UIScrollList>();
-		aMenu.HelpMaterial = new Material();
-		aMenu.HelpMaterial2 = new Material();
+		aMenu.HelpMaterial = new Material(Shader.Find("Transparent/Diffuse"));
+		aMenu.HelpMaterial2 = new Material(Shader.Find("Transparent/Diffuse"));
 		Button(aWindow, "Close", 160.0f, -300.0f);
 	}
 

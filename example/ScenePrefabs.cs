@@ -277,7 +277,7 @@ public static partial class SceneBuilder
 		Animation aAnimation = Clips(aCamera);
 		for (int i = 1; i <= iPictures; i++)
 		{
-			AnimationClip aClip = new AnimationClip { length = 2.0f };
+			AnimationClip aClip = Clip(2.0f);
 			string[] aEvents = iName == "Opening"
 				? new[] { i == 1 ? "switchBGM" : "playBung", "playCutin" }
 				: new[] { "playBung", i == iPictures ? "playCutin" : null };

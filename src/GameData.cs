@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class GameData : EL_Singleton<GameData>
 {
@@ -279,6 +280,8 @@ public class GameData : EL_Singleton<GameData>
 		if (iSlot >= SLOT_MAX) { return false; }
 		if (IsEnabled(iSlot)) { return false; }
 
+		// 新規の値は、どのスロットでもない所から読み出す.
+		sCurrentSlot = SLOT_MAX;
 		Load(999);
 
 		sCurrentSlot = iSlot;
@@ -473,7 +476,7 @@ public class GameData : EL_Singleton<GameData>
 			{
 				// アプリ初回起動時 or キー消された時
 				sIsDairyPresentEnable = true;
-				PlayerPrefs.SetString(BOOT_SERVER_TIME, serverTime.ToString());
+				PlayerPrefs.SetString(BOOT_SERVER_TIME, serverTime.ToString(CultureInfo.InvariantCulture));
 				for(var i=0; i<SLOT_MAX; i++)
 				{
 					// 全てのスロットの受取りフラグを初期化
@@ -484,7 +487,7 @@ public class GameData : EL_Singleton<GameData>
 			else
 			{
 				// ChangeDateで時間検査
-				var BackupTime = DateTime.Parse(BackupBootTime);
+				var BackupTime = DateTime.Parse(BackupBootTime, CultureInfo.InvariantCulture);
 				var diff = serverTime - BackupTime;
 				if(serverTime.Day > BackupTime.Day ||
 					serverTime.Month > BackupTime.Month ||
@@ -492,7 +495,7 @@ public class GameData : EL_Singleton<GameData>
 				{
 					// 上記の検査にて、日付が変わっていたら(24時間経過）デイリープレゼント受取りフラグ解放
 					sIsDairyPresentEnable = true;
-					PlayerPrefs.SetString(BOOT_SERVER_TIME, serverTime.ToString());
+					PlayerPrefs.SetString(BOOT_SERVER_TIME, serverTime.ToString(CultureInfo.InvariantCulture));
 					for(var i=0; i<SLOT_MAX; i++)
 					{
 						// 全てのスロットの受取りフラグを初期化

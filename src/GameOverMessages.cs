@@ -20,10 +20,10 @@ public class GameOverMessages : EL_Singleton<GameOverMessages> {
 
 		int counter=0;
 		foreach(GameOverMessage mes in EL_Singleton<GameOverMessages>.GetInstance().Messages){
-			//ステージ固定のメッセージの場合は候補入り
-            if (mes.IsFixed && mes.minStage == stage)
+			//ステージ固定のメッセージの場合は、そのステージでだけ候補入り
+            if (mes.IsFixed)
             {
-                numbers.Add(counter);
+                if (mes.minStage == stage) numbers.Add(counter);
             }
 			
 			//指定ステージが何かの範囲に入っていれば候補入り

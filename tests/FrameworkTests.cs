@@ -35,6 +35,10 @@ public class FrameworkTests
 		Assert.Equal(102, Player.GetSubWeaponID(1));
 		Assert.Equal(0, Player.GetSubWeaponTypeID(0));
 		Assert.Equal(4, Player.GetSkillLevel(3));
+		GameData.Save(true);
+		Assert.True(GameData.New(3));
+		GameData.Load(3);
+		Assert.Equal(0, GameData.GetPoint());
 
 		GameData.Delete(2);
 		Assert.False(GameData.IsEnabled(2));

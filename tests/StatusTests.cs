@@ -23,8 +23,11 @@ public class StatusTests
 		Play.Tap("SelectWeapon");
 		Play.Tap("SelectWeapon/Close");
 		Assert.Equal(1, EL_Singleton<TutorialMenu>.GetInstance().Index);
+		Play.Tap("SelectWeapon");
+		Play.Tap("Skill_1");
 
 		Play.Tap("MainMenu/Back");
+		Assert.Empty(PlayerLoop.Errors);
 		Assert.True(Play.IsOpen("Opening"));
 		Assert.Equal(5000, GameData.GetPoint(0));
 	}

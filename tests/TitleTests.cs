@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,9 @@ public class TitleTests
 		Assert.Equal("ARMY DEFENCE", Play.Text("Title"));
 		Assert.Equal("Status", SoundPool.GetCurrentBGMID());
 		Assert.Contains(Host.Buttons(), b => b.name == "GameStart");
+
+		Console.SetIn(new System.IO.StringReader("move 3\nquit\n"));
+		Assert.Equal(0, Program.Main(new[] { "--prefs", PlayerPrefs.FilePath }));
 	}
 
 	[Fact]
@@ -112,13 +116,15 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void TheDailyPresentComesBackOnANewDayOnly()
+	public void TheDailyPresentComesBackOnANewDayOnlyWhateverTheDeviceLanguage()
 	{
 		Play.Fresh();
-		DateTime aDay = DateTime.Today.AddDays(1);
+		DateTime aDay = new DateTime(2099, 1, 13);
+		CultureInfo aCulture = CultureInfo.CurrentCulture;
 		AndroidJavaClass.Clock = aDay.AddHours(10);
 		try
 		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			Host.Restart();
 			GameData.New(0);
 			GameData.Load(0);
@@ -126,7 +132,9 @@ public class TitleTests
 			GameData.SetDailyPresentEnable(false);
 
 			AndroidJavaClass.Clock = aDay.AddHours(23);
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
 			Host.Restart();
+			Assert.Empty(PlayerLoop.Errors);
 			GameData.Load(0);
 			Assert.False(GameData.GetDailyPresentEnable());
 
@@ -137,6 +145,7 @@ public class TitleTests
 		}
 		finally
 		{
+			CultureInfo.CurrentCulture = aCulture;
 			AndroidJavaClass.Clock = null;
 		}
 	}

@@ -32,7 +32,7 @@ public class TutorialMenu : EL_Singleton< TutorialMenu >
     
     public void Update()
     {
-    	if ( Input.GetMouseButtonDown(0) || Input.touchCount > 0)
+    	if ( Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began))
     	{
     		if ( Index == 2 )
     		{
@@ -50,7 +50,7 @@ public class TutorialMenu : EL_Singleton< TutorialMenu >
     	TutorialMenu instance = EL_Singleton< TutorialMenu >.GetInstance();
     	if ( instance == null ) { return; }
     	instance.Index ++;
-    	instance.ActivateItem(instance.Index);
+    	if ( instance.Index < instance.items.Length ) { instance.ActivateItem(instance.Index); }
     }
     
     public static void Hide()

@@ -61,13 +61,13 @@ public class Menu_UpgradeSubWeapon : Menu
         // localize string         
         AssignLocalizedStrings();
 
-        this.UpdateStatus();
-
         if ( ShopButton != null )
         {
             mSBAnimation   = ShopButton.GetComponent<Animation>();
             mShopUIButton  = ShopButton.GetComponent<UIButton>();
         }
+
+        this.UpdateStatus();
        
         UpgradeArrow.active = false;
     }

@@ -14,12 +14,21 @@ namespace UnityEngine
 		public string functionName;
 	}
 
+	/// <summary>Only its end time counts: blank art has nothing for a curve to move.</summary>
+	public sealed class AnimationCurve
+	{
+		internal float mEndTime;
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) { return new AnimationCurve { mEndTime = timeEnd }; }
+	}
+
+	/// <summary>A clip is as long as its longest curve.</summary>
 	public sealed class AnimationClip : Object
 	{
-		public float length;
+		public float length { get; private set; }
 		public WrapMode wrapMode;
 		internal List<AnimationEvent> mEvents = new List<AnimationEvent>();
 
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { length = Math.Max(length, curve.mEndTime); }
 		public void AddEvent(AnimationEvent evt) { mEvents.Add(evt); }
 	}
 

@@ -8,17 +8,27 @@ namespace UnityEngine
 	public class Texture : Object { }
 	public class Texture2D : Texture { }
 
+	/// <summary>Blank art: any name finds a shader of that name.</summary>
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
 	public class Material : Object
 	{
+		public Material(Shader shader) { }
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public void SetColor(string propertyName, Color value) { color = value; }
 	}
 
-	public class Renderer : Component
+	/// <summary>Only its kinds (MeshRenderer) can be added, as in Unity.</summary>
+	public abstract class Renderer : Component
 	{
-		public Material material = new Material();
+		public Material material = new Material(Shader.Find("Diffuse"));
 	}
+
+	public class MeshRenderer : Renderer { }
 
 	public class AudioClip : Object
 	{

@@ -25,6 +25,7 @@ namespace UnityEngine
 	}
 
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+	public struct Touch { public TouchPhase phase; }
 
 	public enum KeyCode { None = 0, Escape = 27 }
 
@@ -37,7 +38,9 @@ namespace UnityEngine
 		static HashSet<KeyCode> sKeys = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get { return sPosition; } }
+		/// <summary>Fingers come as the mouse: there are no touches to get.</summary>
 		public static int touchCount { get { return 0; } }
+		public static Touch GetTouch(int index) { throw new System.ArgumentOutOfRangeException(nameof(index)); }
 		public static bool GetMouseButton(int button) { return button == 0 && sHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && sDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && sUp; }

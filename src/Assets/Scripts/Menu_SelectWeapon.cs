@@ -76,6 +76,7 @@ public class Menu_SelectWeapon : Menu {
 				foreach (Transform ct in childTransform) {
 					Destroy(ct.gameObject);
 				}
+				if (weapon == null) continue;
 
 				Transform resource = weapon.GetIconResourceTypeB<Transform>();
 				Transform t = (Transform)Instantiate(resource);

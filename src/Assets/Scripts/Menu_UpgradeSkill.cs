@@ -36,13 +36,13 @@ public class Menu_UpgradeSkill : Menu {
 	public override void Open(GameObject iResumeObject, bool iIsAnimation) {
 		base.Open(iResumeObject, iIsAnimation);
 		AssignLocalizedStrings();
-		UpdateStatus();
 
 		if(ShopButton != null)
 		{
 			mSBAnimation = ShopButton.GetComponent<Animation>();
 			mShopUIButton = ShopButton.GetComponent<UIButton>();
 		}
+		UpdateStatus();
 
 		UpgradeArrow.active = false;
 	}

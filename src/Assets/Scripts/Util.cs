@@ -34,7 +34,7 @@ public static class Util
 		for(int j=0; j<data.Length; j++){
 			num += data[j];
 		}
-		int chose = (int)((UnityEngine.Random.Range(0.0f,1.0f) * num));
+		int chose = UnityEngine.Random.Range(0,num);
 		num = 0;
 		int answerIndex = -1;
 		for(int j=0; j<data.Length; j++){

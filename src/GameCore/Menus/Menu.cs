@@ -61,8 +61,8 @@ public class Menu : EL_Window
 	// 毎フレームの更新処理
     protected override void Update ()
     {
-		// 戻るキーが押されたらウィンドウを閉じる
-        if (Input.GetKey(KeyCode.Escape) && CloseOnPressBack)
+		// 戻るキーが押されたら、子ウィンドウが開いていなければウィンドウを閉じる
+        if (Input.GetKeyDown(KeyCode.Escape) && CloseOnPressBack && mChild == null)
         {
 			Close(true);
         }

@@ -90,6 +90,8 @@ public class Menu_Help : Menu
 		
 		HelpMaterial.mainTexture = null;
 		HelpTexture = null;
+		HelpMaterial2.mainTexture = null;
+		HelpTexture2 = null;
 		// T 未使用領域（参照されていないアセット)を開放する
 		// T Resources/Helpsのアセットはここで、参照が外れている。
 		Resources.UnloadUnusedAssets();

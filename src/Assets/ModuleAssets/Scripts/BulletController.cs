@@ -44,7 +44,7 @@ public class BulletController : MonoBehaviour
 			if (enemy == null)
 			{
 				EnemyBulletController enemyBullet = iCollider.gameObject.GetComponent<EnemyBulletController>();
-				if (enemyBullet.IsCompensation) {
+				if (enemyBullet != null && enemyBullet.IsCompensation) {
 					Destroy(enemyBullet.gameObject);
 				}
 				return;

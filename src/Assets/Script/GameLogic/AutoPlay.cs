@@ -153,7 +153,7 @@ public class AutoPlay : MonoBehaviour {
 			}
 			
 			int skillLv = Player.GetSkillLevel(mSkillID);
-			if (Skills.GetSkill(mSkillID).Levels[skillLv].Cost < GameData.GetPoint()) {
+			if (Skills.GetSkill(mSkillID).Levels[skillLv].Cost <= GameData.GetPoint()) {
 				GameData.AddPoint(-(skill.Levels[skillLv].Cost));
 				Player.SetSkillLevel(mSkillID, skillLv + 1);
 				

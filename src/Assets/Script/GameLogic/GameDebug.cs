@@ -97,10 +97,11 @@ public class GameDebug : EL_Singleton<GameDebug> {
 	//private static function, protected function
 
 	private static void CheckDebugRender() {
-		GameObject Instance = EL_Singleton<GameDebug>.GetInstance().gameObject;
-		if (Instance == null) {
+		GameDebug pInstance = EL_Singleton<GameDebug>.GetInstance();
+		if (pInstance == null) {
 			return;
 		}
+		GameObject Instance = pInstance.gameObject;
 		
 		if (Instance.active != GameDebug.IsDebugRender()) {
 			Instance.gameObject.SetActiveRecursively(GameDebug.IsDebugRender());

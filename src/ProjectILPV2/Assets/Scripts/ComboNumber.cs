@@ -43,6 +43,12 @@ public class ComboNumber : EL_Singleton<ComboNumber>
 	
 	public void AddPoint()
 	{	
+		// 表示されなかった1ヒットは、時間切れならここで精算する
+		if ( gameObject.active == false && Time.time - mStartTime > ComboSuccessSpan )
+		{
+			GameData.AddPoint( mScore );
+			mScore = 0;
+		}
 		mScore++;
 		
 		if( mScore >= 2 && gameObject.active == false )

@@ -42,7 +42,7 @@ public class Ending : MonoBehaviour
 		// Check for tapping the screen
 		if ( openingCamera.animation.isPlaying == false )
 		{
-			if ( Input.touchCount > 0 || Input.GetMouseButtonDown( 0 ) )
+			if ( ( Input.touchCount > 0 && Input.GetTouch( 0 ).phase == TouchPhase.Began ) || Input.GetMouseButtonDown( 0 ) )
 			{
 				Next();
 			}

@@ -37,7 +37,7 @@ public class Opening : MonoBehaviour {
         
         if ( !openingCamera.animation.isPlaying )
         {
-            if (Input.touchCount > 0 || Input.GetMouseButtonDown(0))
+            if ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetMouseButtonDown(0))
                 this.Next();
         }
 	}

@@ -63,7 +63,7 @@ public class Menu_Result : Menu
 		mTime = Time.time;
 		
 		mStageBonusAdd = mStageBonus / GameManager.GetFPS();
-		mLifeBonusAdd = mLifeBonus / GameManager.GetFPS();
+		mLifeBonusAdd = Mathf.Max( 1, mLifeBonus / GameManager.GetFPS() );
 		mTotalBonusAdd = mTotal / GameManager.GetFPS();
 		
 		UpdateStatus();

@@ -43,7 +43,7 @@ public class Menu_SelectData : Menu
 	{
 		base.Update();
 		
-		if ( Input.GetKey(KeyCode.Escape) )
+		if ( Input.GetKeyDown(KeyCode.Escape) )
 		{
 			GUIManager.CloseMenu( this.name, null, true, false );
 			GUIManager.OpenMenu( "Opening", null, true, true );
