@@ -1,5 +1,4 @@
 using System.Linq;
-using EZGUI_Priority;
 using UnityEngine;
 
 /// <summary>The EZGUI screen: the battle HUD under GUIManager and every menu it manages.</summary>

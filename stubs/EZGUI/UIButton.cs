@@ -1,5 +1,4 @@
 // Stand-in for the EZ GUI asset: only what the game's scripts and the start call.
-using EZGUI_Priority;
 using UnityEngine;
 
 /// <summary>A button: when it gets the pointer event whenToInvoke, it calls methodToInvoke on scriptWithMethodToInvoke.</summary>

@@ -1,5 +1,4 @@
 // Stand-in for the EZ GUI asset: only what the game's scripts and the start call.
-using EZGUI_Priority;
 using UnityEngine;
 
 /// <summary>Hands the pointer (mouse button 0) to the controls, once per frame before Update.</summary>

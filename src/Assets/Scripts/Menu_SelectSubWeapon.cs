@@ -1,4 +1,3 @@
-using EZGUI_Priority;
 using UnityEngine;
 
 public class Menu_SelectSubWeapon : Menu {

@@ -1,4 +1,3 @@
-using EZGUI_Priority;
 using UnityEngine;
 
 /// <summary>
