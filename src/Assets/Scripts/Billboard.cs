@@ -6,10 +6,10 @@ public class Billboard : MonoBehaviour
 
 	void Update ()
 	{
-		Quaternion qq = Camera.main.transform.rotation;
+		Quaternion cameraRotation = Camera.main.transform.rotation;
 		if ( IsNotZ )
 		{
-			transform.rotation = Quaternion.Euler( qq.eulerAngles.x, qq.eulerAngles.y, transform.rotation.eulerAngles.z );
+			transform.rotation = Quaternion.Euler( cameraRotation.eulerAngles.x, cameraRotation.eulerAngles.y, transform.rotation.eulerAngles.z );
 		}
 		else
 		{

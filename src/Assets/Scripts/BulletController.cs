@@ -25,7 +25,7 @@ public class BulletController : MonoBehaviour
 	}
 	void Update()
 	{
-		float speed = 10.0f * GameManager.GetTimeStep();
+		float speed = Game.BULLET_SPEED * GameManager.GetTimeStep();
 		mPosition += mTransform.rotation * (Vector3.forward * speed);
 		mTransform.position = mPosition;
 		if (mPosition.z > Game.CurrentBulletDisntance) {

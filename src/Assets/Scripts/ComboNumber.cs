@@ -37,8 +37,7 @@ public class ComboNumber : EL_Singleton<ComboNumber>
 	
 	public static void Add()
 	{	
-		ComboNumber sInstance = ComboNumber.GetInstance();
-		sInstance.AddPoint();
+		ComboNumber.GetInstance().AddPoint();
 	}
 	
 	public void AddPoint()

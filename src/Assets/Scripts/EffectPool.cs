@@ -30,7 +30,7 @@ public class EffectPool : EL_ObjectPool<EffectPool>
 	/// </param>
 	public static void GenerateDethEffect( Vector3 iPosition, int Index )
 	{
-		EffectPool sInstance = (EffectPool)EffectPool.GetInstance();
+		EffectPool sInstance = EffectPool.GetInstance();
 		
 		if( Index < 100 )
 		{
@@ -48,7 +48,7 @@ public class EffectPool : EL_ObjectPool<EffectPool>
 	/// </summary>
 	public static void Generate2DEffect()
 	{
-		EffectPool sInstance = (EffectPool)EffectPool.GetInstance();
+		EffectPool sInstance = EffectPool.GetInstance();
 		
 		GameObject lScoreStoneIcon_ = ( GameObject )GameObject.Instantiate( sInstance.ScoreStoneIcon );
 		Vector3 lScoreStoneIconPos_ = sInstance.ScoreStoneIconUI.transform.position;
@@ -61,7 +61,7 @@ public class EffectPool : EL_ObjectPool<EffectPool>
 	/// </summary>
 	public static void LightStone()
 	{
-		EffectPool sInstance = (EffectPool)EffectPool.GetInstance();
+		EffectPool sInstance = EffectPool.GetInstance();
 		if( sInstance.ScoreStoneIconUI.animation.isPlaying == false )
 		{
 			sInstance.ScoreStoneIconUI.animation.Play( "ScoreStone_Tint" );
@@ -73,18 +73,18 @@ public class EffectPool : EL_ObjectPool<EffectPool>
 	/// </summary>
 	public static void GenerateWaveAppearEffect( int waveNo )
 	{
-		EffectPool sInstance = (EffectPool)EffectPool.GetInstance();
+		EffectPool sInstance = EffectPool.GetInstance();
 		
 		if( sInstance.mWaveAppearEfect == null )
 		{
 			sInstance.mWaveAppearEfect = ( GameObject )GameObject.Instantiate( sInstance.WaveAppearEffect );
 		}
 		
-		WaveCutinController sWaveCutin_ = sInstance.mWaveAppearEfect.GetComponentInChildren<WaveCutinController>();
-		if( sWaveCutin_ != null )
+		WaveCutinController lWaveCutin_ = sInstance.mWaveAppearEfect.GetComponentInChildren<WaveCutinController>();
+		if( lWaveCutin_ != null )
 		{
-			sWaveCutin_.SetWaveNumber( waveNo );
-			sWaveCutin_.PlayEffect();
+			lWaveCutin_.SetWaveNumber( waveNo );
+			lWaveCutin_.PlayEffect();
 		}
 	}
 	
@@ -96,9 +96,9 @@ public class EffectPool : EL_ObjectPool<EffectPool>
 	/// </param>
 	public static void GeneratePlayerDamageCutin( int index )
 	{
-		EffectPool sInstance = (EffectPool)EffectPool.GetInstance();
+		EffectPool sInstance = EffectPool.GetInstance();
 		
-		GameObject sHPDamageCation_ = ( GameObject )GameObject.Instantiate ( sInstance.HPDamageEffect[ index ] );
+		GameObject lHPDamageCutin_ = ( GameObject )GameObject.Instantiate ( sInstance.HPDamageEffect[ index ] );
 	}
 	
 	/// <summary>
@@ -109,7 +109,7 @@ public class EffectPool : EL_ObjectPool<EffectPool>
 	/// </param>
 	public static void GenerateUseSubWeaponCutin( int index )
 	{
-		EffectPool sInstance = (EffectPool)EffectPool.GetInstance();
+		EffectPool sInstance = EffectPool.GetInstance();
 
 		if (sInstance.mSubWeaponCutin[index] == null)
 		{
@@ -123,7 +123,7 @@ public class EffectPool : EL_ObjectPool<EffectPool>
 	/// </summary>
 	public static void ResetUseSubWeaponCutin()
 	{
-		EffectPool sInstance = (EffectPool)EffectPool.GetInstance();
+		EffectPool sInstance = EffectPool.GetInstance();
 		for ( int i = 0; i < 5; i ++ )
 		{
 			Destroy( sInstance.mSubWeaponCutin[ i ] );

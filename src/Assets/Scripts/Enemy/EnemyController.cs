@@ -426,7 +426,7 @@ public class EnemyController : MonoBehaviour {
 		if(mHP == 0) {
 			return false;
 		}
-		if(mDistance > 13.0f) {
+		if(mDistance > Game.DAMAGE_DISTANCE) {
 			return false;
 		}
 		return true;
@@ -441,7 +441,7 @@ public class EnemyController : MonoBehaviour {
 			return false;
 		}
 		mHP = Mathf.Max(mHP - iDamage, 0);
-		mHPRate = (float)mHP / (float)mMaxHP;
+		mHPRate = (float)mHP / mMaxHP;
 		//スライダー変更
 		mEnemyHP.Set(mHPRate);
 		if(mHP > 0) {
@@ -746,7 +746,7 @@ public class EnemyController : MonoBehaviour {
 		mRange = 0.0f;
 		mSide = 0.0f;
 		mHeight = 0.0f;
-		mDistance = 13.0f;
+		mDistance = Game.GROUND_DISTANCE;
 		mVelocity = 0.0f;
 		mUpVelocity = 0.0f;
 		mIsKnockBack = false;
@@ -796,7 +796,7 @@ public class EnemyController : MonoBehaviour {
 		if(IsDisorder_Burn()) {
 			while(mBurnDamageSeconds >= BURN_DAMAGE_SPAN) {
 				Damage(mBurnDamage, mKnockBackSpeed);
-				mBurnDamageSeconds -= 1.0f;
+				mBurnDamageSeconds -= BURN_DAMAGE_SPAN;
 			}
 			mBurnDamageSeconds += timeStep;
 		} else if(mBurnEffect != null) {
@@ -849,7 +849,7 @@ public class EnemyController : MonoBehaviour {
 		position.x += mSide;
 		position.y += mHeight;
 		if(IsDisorder_Stop()) {
-			position.x += 0.02f * Mathf.Sin(mSeconds * 3.1415926535f * 30.0f);
+			position.x += 0.02f * Mathf.Sin(mSeconds * Mathf.PI * 30.0f);
 		}
 		mTransform.position = position + Game.GROUND_SLOPE_ROTATION * (Vector3.forward * mDistance);
 	}

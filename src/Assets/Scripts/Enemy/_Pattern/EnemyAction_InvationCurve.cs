@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// 蛇行しながら侵入するアクション.
 /// </summary>
@@ -5,7 +7,7 @@ public class EnemyAction_InvationCurve : EL_FSMState2<EnemyAction, EnemyControll
 	public override void Enter(EL_FSM2<EnemyAction, EnemyController> iFSM) {
 		EnemyController target = iFSM.GetTarget();
 		target.SetMotion("run");
-		target.SetSineAngleVelocity((float)System.Math.PI * target.CurveAngle);
+		target.SetSineAngleVelocity(Mathf.PI * target.CurveAngle);
 		target.SetSineAmplitude(target.CurveStrength);
 		target.SetVelocity(target.GetSpeed());
 		target.SetMoveSound(true);
@@ -13,7 +15,7 @@ public class EnemyAction_InvationCurve : EL_FSMState2<EnemyAction, EnemyControll
 	public override void Execute(EL_FSM2<EnemyAction, EnemyController> iFSM) {
 		EnemyController target = iFSM.GetTarget();
 		if(target.IsAttacked() == false && target.IsAttackRange() == false) {
-			target.SetSineAngleVelocity((float)System.Math.PI * target.CurveAngle);
+			target.SetSineAngleVelocity(Mathf.PI * target.CurveAngle);
 			target.SetSineAmplitude(target.CurveStrength);
 		}
 	}
