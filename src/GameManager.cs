@@ -129,7 +129,7 @@ public class GameManager : EL_Singleton<GameManager> {
 		
 		Player.GetController().UpdateWeapon();
 		// 武器の射程を弾に反映する.
-		Game.CurrentBulletDisntance = Player.GetWeapon().Distance;
+		Game.CurrentBulletDistance = Player.GetWeapon().Distance;
 		
 		// GUIの状態を初期化する.
 		GUIManager.InitializationForTheStage();

@@ -28,7 +28,7 @@ public class BulletController : MonoBehaviour
 		float speed = Game.BULLET_SPEED * GameManager.GetTimeStep();
 		mPosition += mTransform.rotation * (Vector3.forward * speed);
 		mTransform.position = mPosition;
-		if (mPosition.z > Game.CurrentBulletDisntance) {
+		if (mPosition.z > Game.CurrentBulletDistance) {
 			Destroy(gameObject);
 		}
 	}

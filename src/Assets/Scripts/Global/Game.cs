@@ -35,7 +35,7 @@ public static class Game
 		return (LayerMask)aLayerMask;
 	}
 
-	public static float CurrentBulletDisntance;
+	public static float CurrentBulletDistance;
 
 	public static readonly Quaternion GROUND_SLOPE_ROTATION;	//!< 地面の傾斜角の角度、スターティックコンストラクタで値を設定している。
 
