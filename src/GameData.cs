@@ -333,7 +333,7 @@ public class GameData : EL_Singleton<GameData>
 			SetSlotInt(key, Player.GetSkillLevel(skill.ID));
 		}
 		SetSlotInt(SLOT_WEAPON_ID, Player.GetWeaponID());
-		for(int i = 0; i < 3; i++)
+		for(int i = 0; i < Game.SUB_WEAPON_SLOT_MAX; i++)
 		{
 			string key = string.Format(SLOT_SUB_WEAPON_ID_FORMAT, i);
 			SetSlotInt(key, Player.GetSubWeaponTypeID(i));
@@ -365,7 +365,7 @@ public class GameData : EL_Singleton<GameData>
 
 		// バージョン値を読み出す.
 		int majorVersion = PlayerPrefs.GetInt(KEY_MAJOR_VERSION, MAJOR_VERSION);
-		int minorVersion = PlayerPrefs.GetInt(KEY_MINOR_VERSION, 1);
+		int minorVersion = PlayerPrefs.GetInt(KEY_MINOR_VERSION, MINOR_VERSION);
 
 		// バージョン値に応じて保存と同じ変数を設定する.
 		if (majorVersion == MAJOR_VERSION)
@@ -402,7 +402,7 @@ public class GameData : EL_Singleton<GameData>
 			Player.SetSkillLevel(skill.ID, GetSlotInt(key, 1));
 		}
 		Player.SetWeaponID(GetSlotInt(SLOT_WEAPON_ID, Weapons.GetDefaultWeapon().ID));
-		for(int i = 0; i < 3; i++)
+		for(int i = 0; i < Game.SUB_WEAPON_SLOT_MAX; i++)
 		{
 			string key = string.Format(SLOT_SUB_WEAPON_ID_FORMAT, i);
 			Player.SetSubWeaponTypeID(i, GetSlotInt(key, 0));

@@ -27,7 +27,7 @@ public class GameManager : EL_Singleton<GameManager> {
 	private bool mAppPause = false;
 
 	// 選択武器.
-	public static GameObject mWeaponObject = null;
+	public static GameObject sWeaponObject = null;
 	// サブウェポン.
 	public GameObject[] SubWeapons = new GameObject[3];
 	#endregion
@@ -82,7 +82,7 @@ public class GameManager : EL_Singleton<GameManager> {
 	}
 	// 経過時間(秒).
 	public static float GetTime(){
-		return (float)((double)sFrameCount / (double)sFPS);
+		return (float)((double)sFrameCount / sFPS);
 	}
 	// ゲームがステージプレイ中かどうか.
 	public static bool IsStage()	{
@@ -169,8 +169,7 @@ public class GameManager : EL_Singleton<GameManager> {
 		SoundPool.StopBGM();
 		SoundPool.PlayBGM("Stage");
 		
-		GameObject warning = EL_Singleton<GUIManager>.GetInstance().Warning;
-		warning.SetActiveRecursively(false);
+		EL_Singleton<GUIManager>.GetInstance().Warning.SetActiveRecursively(false);
 		
 		// ここでフレームレートを変更
 		UpdateFPS(60);
@@ -289,20 +288,20 @@ public class GameManager : EL_Singleton<GameManager> {
 				unlockedWeapon.IsUnlocked = true;
 					
 				// 3Dモデルを表示する
-				mWeaponObject = (GameObject)Instantiate(unlockedWeapon.GetResource<GameObject>());
+				sWeaponObject = (GameObject)Instantiate(unlockedWeapon.GetResource<GameObject>());
 				
 				// レイヤ変更
-				SetLayerRecursively(mWeaponObject.transform, LayerMask.NameToLayer("UI"));
+				SetLayerRecursively(sWeaponObject.transform, LayerMask.NameToLayer("UI"));
 				
 				newWeapon.gameObject.SetActiveRecursively(true);
 					
 				GameObject NewWeaponLocator 
 					= newWeapon.gameObject.transform.FindChild("NewWeaponLocator").gameObject;
 
-				mWeaponObject.transform.parent = NewWeaponLocator.transform;
-				mWeaponObject.transform.localPosition = Vector3.zero;
-				mWeaponObject.transform.localRotation = Quaternion.Euler(new Vector3(-5f,-40f,-10f));
-				mWeaponObject.transform.localScale = new Vector3(1f,1f,1f);
+				sWeaponObject.transform.parent = NewWeaponLocator.transform;
+				sWeaponObject.transform.localPosition = Vector3.zero;
+				sWeaponObject.transform.localRotation = Quaternion.Euler(new Vector3(-5f,-40f,-10f));
+				sWeaponObject.transform.localScale = new Vector3(1f,1f,1f);
 			
 				// 新武器フラグを立てる
 				SetNewWeaponFlag(true);
@@ -370,8 +369,8 @@ public class GameManager : EL_Singleton<GameManager> {
 			GameObject newWeapon = EL_Singleton<GUIManager>.GetInstance().NewWeapon.gameObject;
 			
 			
-			if (mWeaponObject != null){
-				Destroy(mWeaponObject);
+			if (sWeaponObject != null){
+				Destroy(sWeaponObject);
 			}
 			
 			PointPool.Reset();
