@@ -101,10 +101,10 @@ public class GameDebug : EL_Singleton<GameDebug> {
 		if (pInstance == null) {
 			return;
 		}
-		GameObject Instance = pInstance.gameObject;
+		GameObject pGameObject = pInstance.gameObject;
 		
-		if (Instance.active != GameDebug.IsDebugRender()) {
-			Instance.gameObject.SetActiveRecursively(GameDebug.IsDebugRender());
+		if (pGameObject.active != GameDebug.IsDebugRender()) {
+			pGameObject.gameObject.SetActiveRecursively(GameDebug.IsDebugRender());
 		}
 	}
 

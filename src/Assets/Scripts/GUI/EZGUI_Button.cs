@@ -84,7 +84,7 @@ public class EZGUI_Button : MonoBehaviour
 	}
 
 	//!< ボタンのライトを解除する
-	public void UnsetHightlight()
+	public void UnsetHighlight()
 	{
 		gameObject.renderer.material.SetColor( "_Color", new Color(0.5f, 0.5f, 0.5f, 1.0f) );
 	}

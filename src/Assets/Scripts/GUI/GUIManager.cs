@@ -40,7 +40,7 @@ public class GUIManager : EL_Singleton<GUIManager>
 //-----------------------------------------------------------------------------
 //	ローカル変数
 
-	static int mScore;	//!<	スコア仮保存
+	static int sScore;	//!<	スコア仮保存
 
 	static SubWeaponSelector	sSubWeaponSelector	= null;	//!<	サブウェポンセレクター
 
@@ -56,7 +56,7 @@ public class GUIManager : EL_Singleton<GUIManager>
 	public static void InitializationForTheStage()
 	{
 		sSubWeaponSelector.InitializationForTheStage();
-		mScore = GameData.GetPoint();
+		sScore = GameData.GetPoint();
 		EL_Singleton<GUIManager>.GetInstance().Main_ScoreLabel.transform.parent.FindChild("Icon").animation.Play();
 	}
 
@@ -249,8 +249,7 @@ public class GUIManager : EL_Singleton<GUIManager>
 		int aStage	= GameData.GetStage();
 		if ( aStage != sStage )
 		{
-			string aStageString	= aStage.ToString();
-			Main_StageValue.Text	= aStageString;
+			Main_StageValue.Text	= aStage.ToString();
 			sStage = aStage;
 		}
 
@@ -263,10 +262,10 @@ public class GUIManager : EL_Singleton<GUIManager>
 	//	スコア表示の更新
 	public void UpdateScore()
 	{
-		if ( mScore != GameData.GetPoint() )
+		if ( sScore != GameData.GetPoint() )
 		{
 			Main_ScoreLabel.Text	= ( GameData.GetPoint() - GameManager.GetStartStagePoint() ).ToString();
-			mScore				= GameData.GetPoint();
+			sScore				= GameData.GetPoint();
 		}
 
 	}

@@ -66,7 +66,7 @@ public class Menu_Pause : Menu
 	protected override void OnOpened( Menu iMenu )
 	{
 		SetEnabled( true );
-		base.Close( (GameObject)null, false );
+		base.Close( null, false );
 		
 		GameManager.EndStage();
 	}

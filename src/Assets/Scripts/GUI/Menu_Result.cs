@@ -44,7 +44,7 @@ public class Menu_Result : Menu
 		
 		mStageBonus = 300 + 100 * (GameData.GetStage()/10) + 50 * GameData.GetStage();
 		
-		mLifeBonus = (int)(mStageBonus * ((float)Player.GetHP() / (float)Player.GetMaxHP()));
+		mLifeBonus = (int)(mStageBonus * ((float)Player.GetHP() / Player.GetMaxHP()));
 
 		if ( GameData.GetStage() == 0 )
 		{
@@ -133,7 +133,7 @@ public class Menu_Result : Menu
 				UpdateStatus();
 				GameData.AddPoint( mStageBonus + mLifeBonus );
 				Close();
-				if ( GameData.GetStage() == 300 )
+				if ( GameData.GetStage() == GameData.STAGE_MAX )
 				{
 					GameData.AddStage( 1 );
 					GameData.SetEndingAchieved( true );

@@ -138,23 +138,23 @@ public class Menu_SelectData : Menu
 		{
 			lButton.SetParameter<int>( iSlot );
 		}
-		bool IsEnabled = GameData.IsEnabled( iSlot );
+		bool lIsEnabled = GameData.IsEnabled( iSlot );
 		foreach ( Transform lChild in iSaveData.GetComponentsInChildren<Transform>() )
 		{
 			if ( lChild.name == "NewGame" )
 			{
-				lChild.gameObject.SetActiveRecursively( !IsEnabled );
+				lChild.gameObject.SetActiveRecursively( !lIsEnabled );
 				continue;
 			}
 			if ( lChild.name == "SaveDataUI" || lChild.name.StartsWith("Data_") )
 			{
 				continue;
 			}
-			lChild.gameObject.SetActiveRecursively( IsEnabled );
+			lChild.gameObject.SetActiveRecursively( lIsEnabled );
 			
 			if ( lChild.name == "Label" )
 			{
-				if ( IsEnabled )
+				if ( lIsEnabled )
 				{
 					lChild.GetComponent<SpriteText>().Text = GameString.GetString( lChild.parent.name );
 				}
@@ -163,7 +163,7 @@ public class Menu_SelectData : Menu
 			
 			if ( lChild.name == "Multiply" )
 			{
-				if ( IsEnabled )
+				if ( lIsEnabled )
 				{
 					lChild.GetComponent<SpriteText>().Text = GameString.GetString( "Multiply" );
 				}
@@ -174,7 +174,7 @@ public class Menu_SelectData : Menu
 			{
 				if ( lChild.parent.name == "Stage" )
 				{
-					if ( IsEnabled )
+					if ( lIsEnabled )
 					{
 						lChild.GetComponent<SpriteText>().Text = GameData.GetStage( iSlot ).ToString();
 					}
@@ -183,7 +183,7 @@ public class Menu_SelectData : Menu
 				
 				if ( lChild.parent.name == "Point" )
 				{
-					if ( IsEnabled )
+					if ( lIsEnabled )
 					{
 						if ( GameData.GetPoint( iSlot ) > 1000000 )
 						{
@@ -200,7 +200,7 @@ public class Menu_SelectData : Menu
 				
 				if ( lChild.parent.name == "Retry" )
 				{
-					if ( IsEnabled )
+					if ( lIsEnabled )
 					{
 						lChild.GetComponent<SpriteText>().Text = GameData.GetRetry( iSlot ).ToString();
 					}
@@ -217,7 +217,7 @@ public class Menu_SelectData : Menu
 					Destroy( lWeaponObject.gameObject );
 				}
 				
-				if ( IsEnabled )
+				if ( lIsEnabled )
 				{
 					Transform lWeaponIconResource = Weapons.GetWeapon( GameData.GetWeaponID( iSlot ) ).GetIconResource<Transform>();
 					Transform lWeaponIcon = (Transform)Instantiate( lWeaponIconResource );

@@ -32,7 +32,7 @@ public static class Game
 			aLayerMask |= 1 << ( LayerNumber( iLayers[i] ) & 31 );
 		}
 
-		return (LayerMask)aLayerMask;
+		return aLayerMask;
 	}
 
 	public static float CurrentBulletDistance;
