@@ -426,7 +426,7 @@ public class Menu_MainMenu : Menu
             NewWeaponFrame.gameObject.SetActiveRecursively(false);
         }
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < Game.SUB_WEAPON_SLOT_MAX; i++)
         {
             foreach (Transform Transform in SubWeaponIcons[i])
             {

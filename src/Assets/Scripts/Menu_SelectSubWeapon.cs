@@ -131,7 +131,7 @@ public class Menu_SelectSubWeapon : Menu {
 				}
 
 				Camera camera = UIManager.instance.rayCamera;
-				Ray ray = camera.ScreenPointToRay((Vector3)touch.position);
+				Ray ray = camera.ScreenPointToRay(touch.position);
 				RaycastHit raycastHit;
 
 				int layer = Game.LayerMask(Game.Layer.UI);
@@ -189,7 +189,7 @@ public class Menu_SelectSubWeapon : Menu {
 						SubWeapons[(mDragID % 10000)-1].transform.FindChild("SubWeaponUI").FindChild("Icon").gameObject.SetActiveRecursively( false );
 					}
 
-					for( int i = 0; i < 3; i++) {
+					for( int i = 0; i < Game.SUB_WEAPON_SLOT_MAX; i++) {
 						int curSubWeaponID = Player.GetSubWeaponTypeID(i);
 						if( curSubWeaponID == mDragID ) {
 							Player.SetSubWeaponTypeID(i, 0 );
@@ -263,7 +263,7 @@ public class Menu_SelectSubWeapon : Menu {
 	}
 
 	void UpdateSlotAll() {
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < Game.SUB_WEAPON_SLOT_MAX; i++) {
 			UpdateSlot(Slots[i], i);
 
 			int subWeaponId = Player.GetSubWeaponTypeID(i);

@@ -107,7 +107,7 @@ public class Menu_UpgradeSubWeapon : Menu
                 mNextSubWeapon.IsPurchased = true;
 
                 // Equipment
-                for ( int i = 0; i < 3; ++i )
+                for ( int i = 0; i < Game.SUB_WEAPON_SLOT_MAX; ++i )
                 {
                     int subWeaponID   = Player.GetSubWeaponTypeID( i );
 

@@ -199,7 +199,7 @@ public class Player : EL_Singleton<Player>
         sKnockBackSpeed = 0.0f;                                     // KnockBack.
 
         sWeaponID       = Weapons.GetDefaultWeapon().ID;          // Equipment Weapon ID.
-        sSubWeaponTypeIDs = new int[3];                             // Equipment SubWeapon TypeID.
+        sSubWeaponTypeIDs = new int[Game.SUB_WEAPON_SLOT_MAX];      // Equipment SubWeapon TypeID.
 
         sSkillLevelMap    = new Dictionary<int, int>();             // key:skillID, value:skillLevel
         sPlayerController = null;

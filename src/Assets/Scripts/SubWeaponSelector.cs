@@ -9,7 +9,7 @@ public class SubWeaponSelector : EZGUI_Controller
 
 	public void InitializationForTheStage()
 	{
-		for (int i = 0; i < 3; i ++) {
+		for (int i = 0; i < Game.SUB_WEAPON_SLOT_MAX; i ++) {
             SubWeaponControllers[i].ResetEffect();
             EffectPool.ResetUseSubWeaponCutin();
 
