@@ -37,11 +37,11 @@ public static partial class SceneBuilder
 		aMenu.SkillSelection = sSkillSelection;
 
 		aMenu.SubWeaponLabel = Text(aWindow, "SubWeaponLabel", -150.0f, -40.0f);
-		aMenu.SubWeapnBomb = Text(aWindow, "SubWeaponBomb", -200.0f, -80.0f);
+		aMenu.SubWeaponBomb = Text(aWindow, "SubWeaponBomb", -200.0f, -80.0f);
 		aMenu.SubWeaponNet = Text(aWindow, "SubWeaponNet", -100.0f, -80.0f);
 		aMenu.SubWeaponFire = Text(aWindow, "SubWeaponFire", 0.0f, -80.0f);
 		aMenu.SubWeaponMissile = Text(aWindow, "SubWeaponMissile", 100.0f, -80.0f);
-		aMenu.SubWeaponHehi = Text(aWindow, "SubWeaponHeli", 200.0f, -80.0f);
+		aMenu.SubWeaponHeli = Text(aWindow, "SubWeaponHeli", 200.0f, -80.0f);
 		GameObject aTypes = Obj("SubWeaponTypes", aWindow, 0.0f, -150.0f);
 		aMenu.SubWeaponTypes = Array(5, i =>
 		{

@@ -15,11 +15,11 @@ public class Menu_MainMenu : Menu
     public SpriteText ParamKnockBack;
     public SpriteText ParamMove;
     public SpriteText SubWeaponLabel;
-    public SpriteText SubWeapnBomb;
+    public SpriteText SubWeaponBomb;
     public SpriteText SubWeaponNet;
     public SpriteText SubWeaponFire;
     public SpriteText SubWeaponMissile;
-    public SpriteText SubWeaponHehi;
+    public SpriteText SubWeaponHeli;
     public GameObject NewWeaponFrame;
     public GameObject SkillSelection;
     public GameObject SubweaponSelection;
@@ -136,11 +136,11 @@ public class Menu_MainMenu : Menu
         ParamKnockBack.Text = GameString.GetString("KnockBack");
         ParamMove.Text = GameString.GetString("MoveSpeed");
         SubWeaponLabel.Text = GameString.GetString("SubWeapon");
-        SubWeapnBomb.Text = GameString.GetString("Bomb");
+        SubWeaponBomb.Text = GameString.GetString("Bomb");
         SubWeaponNet.Text = GameString.GetString("Net");
         SubWeaponFire.Text = GameString.GetString("FrameThrow");
         SubWeaponMissile.Text = GameString.GetString("Missile");
-        SubWeaponHehi.Text = GameString.GetString("Helocopter");
+        SubWeaponHeli.Text = GameString.GetString("Helocopter");
 
         if (Property.LanguageIndex == 0 || Property.LanguageIndex == 1)
         {
