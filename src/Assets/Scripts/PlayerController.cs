@@ -124,14 +124,14 @@ public class PlayerController : MonoBehaviour
             mIsIdling      = true;
         }
 
-        Weapon defaultWeapon = Player.GetWeapon();
-        mWeaponObject        = (GameObject)GameObject.Instantiate( defaultWeapon.GetResource<GameObject>() );
+        Weapon weapon        = Player.GetWeapon();
+        mWeaponObject        = (GameObject)GameObject.Instantiate( weapon.GetResource<GameObject>() );
         mWeaponObject.transform.parent        = mTransform;
         mWeaponObject.transform.localPosition = new Vector3( 0.0f, 0.5f, 0.0f );
         mWeaponObject.transform.localRotation = Quaternion.identity;
         mWeaponAnimation  = mWeaponObject.GetComponentInChildren<Animation>();
-        mBulletOfTimes    = defaultWeapon.BulletOfTimes;
-        mBulletResource   = defaultWeapon.GetBulletResource<GameObject>();
+        mBulletOfTimes    = weapon.BulletOfTimes;
+        mBulletResource   = weapon.GetBulletResource<GameObject>();
 
         mWeaponObject.GetComponent<EL_FrameAnimation>().Setup( mWeaponObject.GetComponentInChildren<Animation>() );
 
@@ -366,7 +366,7 @@ public class PlayerController : MonoBehaviour
 
     private void LateUpdate()
     {
-        float gauge = (float)Player.GetHP() / (float)Player.GetMaxHP();
+        float gauge = (float)Player.GetHP() / Player.GetMaxHP();
         if ( gauge != mGaugeScale )
         {
             float differential = gauge - mGaugeScale;

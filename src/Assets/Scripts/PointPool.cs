@@ -5,28 +5,28 @@ using UnityEngine;
 
 public static class PointPool
 {
-    private static Stack<Int32> mPoints;
+    private static Stack<Int32> sPoints;
     
     static PointPool()
     {
-        mPoints = new Stack<int>();
+        sPoints = new Stack<int>();
     }
     
     
     public static void  Reset()
     {
-        mPoints.Clear();
+        sPoints.Clear();
     }
 
     // access
-    public static  void    PushPoint( int i )
+    public static  void    PushPoint( int iPoint )
     {
-        mPoints.Push( i );
+        sPoints.Push( iPoint );
     }
 
     public static int     PopPoint()
     {
-        if ( mPoints.Count == 0 ) return 0;
-        return mPoints.Pop();
+        if ( sPoints.Count == 0 ) return 0;
+        return sPoints.Pop();
     }
 }

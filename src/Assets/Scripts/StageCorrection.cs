@@ -14,7 +14,7 @@ public class StageCorrection
 
 	public int   GetHP( int iBaseHP )
 	{
-		float hp = (float)iBaseHP;
+		float hp = iBaseHP;
 		
 		hp += iBaseHP * FixedHPRate;
 		hp += iBaseHP * StageHPRate * GameData.GetStage();

@@ -111,11 +111,11 @@ public class SubWeaponController : MonoBehaviour
                     mReadyEffect = (GameObject)Instantiate(ReadyEffect);
                     mReadyAnimation = mReadyEffect.GetComponent<Animation>();
 
-                    Transform mIcon = (Transform)GameObject.Instantiate(mSubWeapon.GetIconResourceTypeB<Transform>());
-                    mIcon.parent = mReadyEffect.transform;
-                    mIcon.localPosition = new Vector3(0.0f, 35.0f, -1.0f);
-                    mIcon.localRotation = Quaternion.identity;
-                    mIcon.localScale = new Vector3(2.0f, 2.0f, 2.0f);
+                    Transform icon = (Transform)GameObject.Instantiate(mSubWeapon.GetIconResourceTypeB<Transform>());
+                    icon.parent = mReadyEffect.transform;
+                    icon.localPosition = new Vector3(0.0f, 35.0f, -1.0f);
+                    icon.localRotation = Quaternion.identity;
+                    icon.localScale = new Vector3(2.0f, 2.0f, 2.0f);
                 }
 
                 mReadyAnimation.Play("SubWeaponReadyUI");

@@ -86,11 +86,11 @@ public class SubWeapon_Dynamite : MonoBehaviour
 
                 if (ExplosionParticle != null)
                 {
-                    GameObject mExplosionParticle = (GameObject)Instantiate(ExplosionParticle);
-                    mExplosionParticle.gameObject.transform.parent = mExplosion.transform;
-                    mExplosionParticle.gameObject.transform.localPosition = Vector3.zero;
+                    GameObject particle = (GameObject)Instantiate(ExplosionParticle);
+                    particle.gameObject.transform.parent = mExplosion.transform;
+                    particle.gameObject.transform.localPosition = Vector3.zero;
 
-                    mExplosionParticle.particleEmitter.Emit();
+                    particle.particleEmitter.Emit();
                 }
 				mCollider.enabled = true;
 				mAttackSeconds = 0.3f;

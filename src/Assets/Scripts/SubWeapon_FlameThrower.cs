@@ -102,20 +102,20 @@ public class SubWeapon_FlameThrower : MonoBehaviour {
 
                 for (int i = 0; i < 10; ++i) {
                 
-                    GameObject gameObject = new GameObject();
-                    gameObject.tag = base.gameObject.tag;
-                    gameObject.layer = base.gameObject.layer;
-                    Transform trans = gameObject.transform;
+                    GameObject colliderObject = new GameObject();
+                    colliderObject.tag = base.gameObject.tag;
+                    colliderObject.layer = base.gameObject.layer;
+                    Transform trans = colliderObject.transform;
                 
                     trans.parent = mFlame;
                     trans.localPosition = Vector3.up * (radius - FlamePosition.y) + Vector3.forward * centerY;
                     trans.localRotation = Quaternion.identity;
                     trans.localScale = new Vector3(1, 1, 1);
 
-                    SphereCollider c = gameObject.AddComponent<SphereCollider>();
+                    SphereCollider c = colliderObject.AddComponent<SphereCollider>();
                     c.isTrigger = true;
                     c.radius = radius;
-                    gameObject.AddComponent<TriggerEventDispacher>().Setup(base.gameObject);
+                    colliderObject.AddComponent<TriggerEventDispacher>().Setup(base.gameObject);
 
                     centerY += radius;
                     radius	+= 0.08f;
@@ -126,8 +126,7 @@ public class SubWeapon_FlameThrower : MonoBehaviour {
                 if (ExplosionParticle != null) {
                     GameObject particle = (GameObject)Object.Instantiate(ExplosionParticle);
                     particle.gameObject.transform.parent = mFlameThrower.transform;
-                    Vector3 pos = new Vector3(0, 0.5f, 1);
-                    particle.gameObject.transform.localPosition = pos;
+                    particle.gameObject.transform.localPosition = new Vector3(0, 0.5f, 1);
                     particle.particleEmitter.Emit();
                 }
 

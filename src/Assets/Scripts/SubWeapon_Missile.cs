@@ -43,7 +43,7 @@ public class SubWeapon_Missile : MonoBehaviour {
 		mCollider.enabled = false;
 	}
     
-    public void Setup(float iAttack, float iRange, Vector3 aStartPoint) {
+    public void Setup(float iAttack, float iRange, Vector3 iStartPoint) {
 
         mAttack = iAttack;
         mRange = iRange;
@@ -54,7 +54,7 @@ public class SubWeapon_Missile : MonoBehaviour {
         mCollider.radius = mRange;
 
         // 発射位置をミサイルを飛ばす座標に変換
-        Vector3 position = aStartPoint - mPosition;
+        Vector3 position = iStartPoint - mPosition;
 
         mThrowPosition.x = position.x;
         position.x = 0;
@@ -100,15 +100,15 @@ public class SubWeapon_Missile : MonoBehaviour {
 		    if (mSeconds < MissileSeconds) {
 
 			    float rate = mSeconds / MissileSeconds;
-				float cos = Mathf.Sin( Mathf.PI * rate );
-				float sin = Mathf.Cos( Mathf.PI * 0.5f * rate );
+				float sin = Mathf.Sin( Mathf.PI * rate );
+				float cos = Mathf.Cos( Mathf.PI * 0.5f * rate );
 			
 				Vector3 delta = mThrowPosition;
-			    delta.x *= sin;
+			    delta.x *= cos;
 			
-			    delta.y = (delta.y * (1 - rate)) + cos;
-			    delta.z *= sin;
-			    delta.x += (mCurve * cos);
+			    delta.y = (delta.y * (1 - rate)) + sin;
+			    delta.z *= cos;
+			    delta.x += (mCurve * sin);
 
 				Vector3 pos = mMissile.position;
 				mMissile.localPosition = delta;
