@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The save slots, the enemy state machines and the window messages that every job rests on.</summary>
+/// <summary>The save slots, the enemy state machines and the window messages that the game rests on.</summary>
 public class FrameworkTests
 {
 	[Fact]

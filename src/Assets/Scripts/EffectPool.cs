@@ -10,7 +10,7 @@ public class EffectPool : EL_ObjectPool<EffectPool>
 	public float		DethEffectSeconds = 0f;
 	
 	public GameObject	WaveAppearEffect;
-	public GameObject	mWaveAppearEfect = null;
+	public GameObject	mWaveAppearEffect = null;
 	
 	public GameObject[]	HPDamageEffect;
 	public GameObject[]	SubWeaponCutin = new GameObject[ 5 ];
@@ -75,12 +75,12 @@ public class EffectPool : EL_ObjectPool<EffectPool>
 	{
 		EffectPool sInstance = EffectPool.GetInstance();
 		
-		if( sInstance.mWaveAppearEfect == null )
+		if( sInstance.mWaveAppearEffect == null )
 		{
-			sInstance.mWaveAppearEfect = ( GameObject )GameObject.Instantiate( sInstance.WaveAppearEffect );
+			sInstance.mWaveAppearEffect = ( GameObject )GameObject.Instantiate( sInstance.WaveAppearEffect );
 		}
 		
-		WaveCutinController lWaveCutin_ = sInstance.mWaveAppearEfect.GetComponentInChildren<WaveCutinController>();
+		WaveCutinController lWaveCutin_ = sInstance.mWaveAppearEffect.GetComponentInChildren<WaveCutinController>();
 		if( lWaveCutin_ != null )
 		{
 			lWaveCutin_.SetWaveNumber( waveNo );
